@@ -1,0 +1,149 @@
+using AutoMapper;
+using KsztaltowanieCeny.Repository.Abstract;
+using KsztaltowanieCeny.Repository.Models;
+using SelroTro.MotoDB.KsztaltowanieCeny.Services;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+
+namespace KsztaltowanieCeny.Repository.Services.Branches
+{
+    public partial class PriceIntervalsService : IBranch<PriceIntervals>
+    {
+        /// <summary>
+        /// Stores price intervals as JSON in the data column and keeps a row timestamp beside it.
+        /// </summary>
+        private PriceIntervalSource _service;
+        private readonly IExceptionHandler _exceptionService;
+        public PriceIntervalsService()
+        {
+            _service = new PriceIntervalSource();
+            _exceptionService = new SaveException();
+        }
+
+        public void CreateNew(PriceIntervals position)
+        {
+            var pr = new SelroTro.MotoCls.Models.KsztaltowanieCeny.PrzedzialCenowyDTO 
+            {
+                data = JsonConvert.SerializeObject(position),
+                last_modified = DateTime.Now
+            };
+            _service.CreateNew(pr);
+
+        }
+
+        public void EditPosition(PriceIntervals position)
+        {
+            var temp = new SelroTro.MotoCls.Models.KsztaltowanieCeny.PrzedzialCenowyDTO
+            {
+                przedzial_cenowy_id = position.ID,
+                data = JsonConvert.SerializeObject(position),
+                last_modified = DateTime.Now
+            };
+            
+            _service.EditPosition(temp);
+        }
+
+        public PriceIntervals[] GetAllPositions()
+        {
+            var temp = _service.GetAllPositions();
+            PriceIntervals res;
+            SelroTro.MotoCls.Models.KsztaltowanieCeny.PrzedzialCenowyDTO errItem = null;
+            List<PriceIntervals> result = new List<PriceIntervals>();
+            foreach (var item in temp)
+            {
+                // Kept outside the try block so the catch can log which row failed.
+                errItem = item;
+                // A row that fails is logged and skipped, so the result may have fewer items than
+                // the table.
+                try
+                {
+                    res = ConvertToPriceIntervals(item);
+                    // ConvertToPriceIntervals already sets ID, so this line has no effect.
+                    res.ID = item.przedzial_cenowy_id;
+                    result.Add(res);
+                }
+                catch (Exception ex)
+                {
+                    _exceptionService.SaveExceptionInDB("GetAllPositions", 
+                        string.Format("Metoda zwracająca wszystkie pozycje typu {0}, blad w {1}, przedzial_cenowy, {2}",
+                        nameof(PriceIntervals), errItem.data, errItem.przedzial_cenowy_id), ex);
+                }
+            }
+            return result.ToArray();
+        }
+
+        /// <summary>
+        /// The id argument is not used, and every row is returned.
+        /// </summary>
+        public PriceIntervals[] GetAllPositions(int id)
+        {
+            var temp = _service.GetAllPositions();
+            PriceIntervals res;
+            List<PriceIntervals> result = new List<PriceIntervals>();
+            foreach (var item in temp)
+            {
+                res = ConvertToPriceIntervals(item);
+                result.Add(res);
+            }
+            return result.ToArray();
+        }
+
+        private PriceIntervals ConvertToPriceIntervals(SelroTro.MotoCls.Models.KsztaltowanieCeny.PrzedzialCenowyDTO item)
+        {
+            // Null or empty data gives an empty object with ID 0, and it is still added by the
+            // callers.
+            if (string.IsNullOrEmpty(item.data))
+            {
+                return new PriceIntervals();
+            }
+            else
+            {
+                try
+                {
+                    // Data saved without outer braces is wrapped, for example "a":1 becomes
+                    // {"a":1}.
+                    if (!item.data.StartsWith("{"))
+                    {
+                        // This changes the caller's DTO item as well.
+                        item.data = "{" + item.data + "}";
+                    }
+                    var res = JsonConvert.DeserializeObject<PriceIntervals>(item.data);
+                    res.ID = item.przedzial_cenowy_id;
+                    res.LastModified = item.last_modified;
+                    return res;
+                }
+                catch (Exception ex)
+                {
+                    _exceptionService.SaveExceptionInDB("ConvertToPriceIntervals", "Metoda deserializujaca JSON typu PriceIntervals obiekt " + item.data, ex);
+                    // On a parse error an empty object comes back instead of an exception, so the
+                    // loop in GetAllPositions rarely catches anything.
+                    return new PriceIntervals();
+                }
+            }
+        }
+
+        public void RemovePositions(int[] ids)
+        {
+            _service.RemovePositions(ids);
+        }
+
+        /// <summary>
+        /// Filters in memory after reading every row, and empty fallback objects only match group
+        /// 0.
+        /// </summary>
+        public PriceIntervals[] GetPositionsByDiscountGroup(int discountGroup)
+        {
+            var temp = _service.GetAllPositions();
+            PriceIntervals res;
+            List<PriceIntervals> result = new List<PriceIntervals>();
+            foreach (var item in temp)
+            {
+                res = ConvertToPriceIntervals(item);
+                if (res.DiscoutGroup == discountGroup)
+                    result.Add(res);
+            }
+            return result.ToArray();
+        }
+    }
+}
