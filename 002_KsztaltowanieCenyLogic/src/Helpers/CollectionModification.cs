@@ -5,7 +5,7 @@ using System.Linq;
 using KsztaltowanieCeny.Logic.Abstract;
 using KsztaltowanieCeny.Logic.Models;
 using KsztaltowanieCeny.Logic.Models.Enums;
-using SelroTro.PriroDor.Models.KsztaltowanieCeny;
+using SelroTro.MotoCls.Models.KsztaltowanieCeny;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
 
 namespace KsztaltowanieCeny.Logic.Helpers

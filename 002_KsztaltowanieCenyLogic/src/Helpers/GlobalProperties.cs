@@ -2,7 +2,6 @@ using System;
 
 using SelroTro.Zwrotnica;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
-using SelroTro.Zwrotnica.Db;
 
 namespace KsztaltowanieCeny.Logic.Helpers
 {

@@ -1,8 +1,6 @@
 using KsztaltowanieCeny.Logic.Abstract;
 using KsztaltowanieCeny.Logic.Models;
-using SelroTro.Ogolne.Db;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
-using SelroTro.MotoCls.Models;
 using SelroTro.MotoCls.Models.KsztaltowanieCeny;
 using System;
 using System.Collections.Generic;

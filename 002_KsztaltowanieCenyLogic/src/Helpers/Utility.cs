@@ -98,6 +98,56 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
         }
 
+        /// <summary>Places the saved articles on their branches of the tree</summary>
+        /// <param name="treeNode">              The tree node. </param>
+        /// <param name="alreadySavedArticles">  The already saved articles. </param>
+        /// <param name="warehouseHeadquarterID">The warehouse headquarter identifier. </param>
+        public void AssignArticlesToTree(TreeNode treeNode, IEnumerable<ArticleGroup> alreadySavedArticles, int warehouseHeadquarterID)
+        {
+            ArticleDTO[] articles = Converters.ConvertToArticle(new ZWInne().GetArticleByID(alreadySavedArticles.Select(s => s.ArticleID).ToArray(), warehouseHeadquarterID, null).ToArray()).ToArray();
+            AddArticlesName(alreadySavedArticles, articles.ToList());
+
+            foreach (var branchArticles in alreadySavedArticles.GroupBy(g => new { g.DiscountGroup, g.SubGroup, g.Rotation }))
+            {
+                DiscountTreePositionDTO chosenBranch = new DiscountTreePositionDTO { DiscountGroup = branchArticles.Key.DiscountGroup, SubGroup = branchArticles.Key.SubGroup, Rotation = branchArticles.Key.Rotation };
+                ITreeNode branch = FindBranch(chosenBranch, treeNode);
+                if (branch == null)
+                {
+                    continue;
+                }
+
+                //Articles which fit no price intervals go to the general branch
+                List<ArticleGroup> articlesLeft = GetArticles(branch, articles.Where(w => branchArticles.Any(a => a.ArticleID == w.Id)).ToArray(), chosenBranch, branchArticles.ToList());
+                if (articlesLeft.Any())
+                {
+                    CreateGeneralBranch(branch);
+                    chosenBranch.PriceIntervals = 0;
+                    AddArticlesToSelectedBranch(chosenBranch, articlesLeft, branch.Children.First(f => f.GetType() == typeof(General)));
+                }
+            }
+
+            CountChildren(treeNode.Children);
+        }
+
+        /// <summary>Finds the branch of the tree for the chosen position.</summary>
+        /// <param name="chosenBranch">The chosen branch.</param>
+        /// <param name="treeNode">    The tree node.</param>
+        /// <returns></returns>
+        private ITreeNode FindBranch(DiscountTreePositionDTO chosenBranch, TreeNode treeNode)
+        {
+            switch (DecideWhichBranch(chosenBranch))
+            {
+                case BranchTypeForTreeNode.DiscounGroup:
+                    return treeNode.Children.FirstOrDefault(w => w.GetType() == typeof(DiscountGroup) && w.ID == chosenBranch.DiscountGroup);
+                case BranchTypeForTreeNode.DiscountGroup_SubGroup:
+                    return TreeLookup.BranchTypeForTreeNode_DiscountGroup_SubGroup(chosenBranch, treeNode).Result;
+                case BranchTypeForTreeNode.DiscountGroup_SubGroup_Rotation:
+                    return TreeLookup.BranchTypeForTreeNode_DiscountGroup_SubGroup_Rotation(chosenBranch, treeNode).Result;
+                default:
+                    return TreeLookup.BranchTypeForTreeNode_DiscountGroup_Rotation(chosenBranch, treeNode).Result;
+            }
+        }
+
         /// <summary>Unassigns the position from selected branch</summary>
         /// <param name="cb">  The discount branch.</param>
         /// <param name="ag">  The item.</param>

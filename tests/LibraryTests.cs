@@ -1,0 +1,102 @@
+using KsztaltowanieCeny.Logic.Helpers;
+using KsztaltowanieCeny.Logic.Models;
+using KsztaltowanieCeny.Logic.Service;
+using KsztaltowanieCeny.Logic.Service.Branches;
+using SelroTro.MotoCls.Models.KsztaltowanieCeny;
+using SelroTro.MotoDB;
+using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
+using SelroTro.Ogolne.Slowniki.Models.DiscoutGroupsUnit;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace KsztaltowanieCeny.Tests
+{
+    /// <summary>
+    /// The library jobs of the Logic part, with the stand-in database behind them.
+    /// </summary>
+    public class LibraryTests : Database
+    {
+        public static decimal PriceOf(int articleId)
+        {
+            return StandInDatabase.Read<ArticleRow>("artykuly").Single(s => s.Id == articleId).BaseSalesPrice;
+        }
+
+        /// <summary>
+        /// Saves the articles on the branch as the program does: converted, given the branch,
+        /// earlier positions removed, then saved in one batch.
+        /// </summary>
+        public static void AssignArticles(DiscountTreePositionDTO branch, params int[] articleIds)
+        {
+            var handler = new BranchHandler();
+            var positions = handler.ConvertIntoArticleGroup(articleIds.Select(s => new ArticleDTO { Id = s }).ToArray());
+            handler.SetMissingArticleGroupPosition(positions, branch);
+            handler.RemoveSavedArticleGroupPositions(positions, new ArticleGroupLogicService().GetAllPositions().ToList());
+            new ArticleGroupHandler().CreateNew(positions);
+        }
+
+        [Fact]
+        public void PricesAreRecalculatedFromTheIntervalTheBasePriceFalls()
+        {
+            var source = new[]
+            {
+                new PobieraczkaKsztaltowanieCenyBase { ArticleId = 1, Prefiks = "BO", Indeks = "F100", BasePrice = 100, SalesPrice = 120, Percentage = 10 },
+                new PobieraczkaKsztaltowanieCenyBase { ArticleId = 2, BasePrice = 300, SalesPrice = 330, Percentage = 10 },
+                new PobieraczkaKsztaltowanieCenyBase { ArticleId = 3, BasePrice = 100, SalesPrice = 50 }
+            };
+            var intervals = new List<PriceIntervals>
+            {
+                new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 100, DefaultValue = 50 },
+                new PriceIntervals { DiscoutGroup = 1, PriceFrom = 100, PriceTO = 200, DefaultValue = 25 }
+            };
+            var groups = new List<GrupaArtykulDTO> { new GrupaArtykulDTO { ArticleID = 1, DiscountGroup = 1 }, new GrupaArtykulDTO { ArticleID = 2, DiscountGroup = 1 } };
+
+            var result = MathematicalOperations.RecalculatePrices(source, intervals, groups, new UIExceptionHandler());
+
+            Assert.Equal(2, result.Count);
+            Assert.Equal(125m, result[0].NewDetal);
+            Assert.Equal("BOF100", result[0].Prefix_Index);
+            Assert.Equal(120m, result[0].OldDetal);
+            Assert.Equal(330m, result[1].NewDetal);
+            Assert.Empty(MathematicalOperations.RecalculatePrices(source, new List<PriceIntervals>(), groups, null));
+        }
+
+        [Fact]
+        public void PriceChangeIsRecordedAndReverted()
+        {
+            var prices = new List<PriceGeneratorDictionary> { new PriceGeneratorDictionary { Prefix = "BO", Index = "F200", OldDetal = 100, NewDetal = 120 } };
+            new PriceChangeService().ChangePrice(prices);
+            var history = new HistoryService();
+            history.CreateNew(Converters.ConvertoToHistoryBase(prices, 1));
+            Assert.Equal(120m, PriceOf(2));
+
+            var change = Assert.Single(history.GetAllPositionsSimpleView(new Logic.Models.History.HistoryFilters { DateFrom = DateTime.Today, DateTo = DateTime.Today }));
+            Assert.Equal("Administrator", change.UserName);
+            Assert.Equal(2, Assert.Single(history.GetAllPositions(change.ChangeID)).ArticleID);
+
+            history.RevertChanges(new[] { change.ChangeID }, 1);
+            new PriceChangeService().ReverPriceChange(new[] { change.ChangeID });
+            Assert.Equal(100m, PriceOf(2));
+            Assert.Equal(2, history.GetAllPositionsSimpleView(new Logic.Models.History.HistoryFilters { DateFrom = DateTime.Today, DateTo = DateTime.Today }).Count());
+        }
+
+        [Fact]
+        public void DiscountRangesAreKeptPerPlaceInTheTree()
+        {
+            var service = new Repository.Services.Branches.DiscountRangeService();
+            service.CreateNew(new Repository.Models.DiscountRange { DiscountGroup = 1, SubGroup = 2, Minimum = 5, Maximum = 10 });
+            service.CreateNew(new Repository.Models.DiscountRange { DiscountGroup = 2, Minimum = 1, Maximum = 3 });
+
+            var range = service.GetPosition(new DiscoutGroupPosition { DiscoutGroupId = 1, SubGroupId = 2 });
+            Assert.Equal(10m, range.Maximum);
+            range.Maximum = 12;
+            service.EditPosition(range);
+            Assert.Equal(12m, Assert.Single(service.GetDiscountRanges(1)).Maximum);
+
+            service.RemovePosition(range.Id);
+            Assert.Null(service.GetPosition(new DiscoutGroupPosition { DiscoutGroupId = 1, SubGroupId = 2 }));
+            Assert.Single(service.GetAllPositions());
+        }
+    }
+}
