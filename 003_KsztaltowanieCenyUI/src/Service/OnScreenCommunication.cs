@@ -23,49 +23,49 @@ namespace KsztaltowanieCeny.UI.Service
         /// </summary>
         public void ConfirmOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Operacja została przeprowadzona pomyślnie.", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Operacja została przeprowadzona pomyślnie.", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void ConfirmCreateOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została utworzona pomyślnie", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została utworzona pomyślnie", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void ConfirmDeleteOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie usunieta", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie usunieta", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void ConfirmEditOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie zmodyfikowana", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie zmodyfikowana", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void ConfirmPriceChange()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Ceny zostały pomyślnie zmodyfikowane", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Ceny zostały pomyślnie zmodyfikowane", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void ConfirmUnassignOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie odpięta", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie odpięta", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void FileSaved()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Konfiguracja została zapisana", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Konfiguracja została zapisana", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
         public void LogSaved()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Plik z logami został zapisany", CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = "Plik z logami został zapisany", CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
 
@@ -89,7 +89,7 @@ namespace KsztaltowanieCeny.UI.Service
         /// </summary>
         public void Inform(string message)
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Confirmation };
+            CommunicationBase base1 = new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Information };
             _windowManager.OpenCommunicationWindow(base1);
         }
     }

@@ -262,10 +262,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 switch (_selectedMode)
                 {
-                    case Mode.Add:
+                    case Mode.Adding:
                         AddPosition();
                         break;
-                    case Mode.Edit:
+                    case Mode.Editing:
                         EditPosition();
                         break;
                 }
@@ -419,13 +419,13 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 // fields.
                 DefaultValue = SubGroup?.DefaultValue.ToString();
 
-                if (_selectedMode == Mode.Add)
+                if (_selectedMode == Mode.Adding)
                 {
                     Title = "Dodaj nową podgrupę rabatową";
                     if (DiscountGroup != null)
                         Title += @" dla " + DiscountGroup.Name;
                 }
-                else if (_selectedMode == Mode.Edit)
+                else if (_selectedMode == Mode.Editing)
                 {
                     Title = "Edytuj podgrupę rabatową " + SubGroup.Name;
                     // Setting the margin also recomputes DefaultValue from the rounded margin, so
@@ -439,11 +439,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 DiscountGroup = group as DiscountGroup;
                 Name = DiscountGroup?.Name;
                 DefaultValue = DiscountGroup?.DefaultValue.ToString();
-                if (_selectedMode == Mode.Add)
+                if (_selectedMode == Mode.Adding)
                 {
                     Title = "Dodaj nową grupę rabatową";
                 }
-                else if (_selectedMode == Mode.Edit)
+                else if (_selectedMode == Mode.Editing)
                 {
                     Title = "Edytuj grupę rabatową " + Name;
                     ProfitMargin = CalculateProfitMargin();

@@ -220,10 +220,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (Mode)
             {
-                case Mode.Add:
+                case Mode.Adding:
                     AddNewPriceInterval();
                     break;
-                case Mode.Edit:
+                case Mode.Editing:
                     EditPriceInterval();
                     break;
             }
@@ -276,7 +276,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 case BranchType.PriceIntervals:
                     SetRotationParent(node);
                     break;
-                case BranchType.DiscoutGroup:
+                case BranchType.DiscountGroup:
                     node.DiscoutGroup = _priceIntervals.Parent.ID;
                     break;
                 case BranchType.SubGroup:
@@ -318,7 +318,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (Mode)
             {
-                case Mode.Add:
+                case Mode.Adding:
                     bool hasInterals = priceInterval.AllPriceInterval.Any();
                     Title = "Nowy przedział cenowy";
                     // Prefills the start with the highest existing end so a new range continues
@@ -326,7 +326,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     // starts empty.
                     PriceFrom = hasInterals ? priceInterval.AllPriceInterval.Max(m => m.PriceTO).ToString() : "";
                     break;
-                case Mode.Edit:
+                case Mode.Editing:
                     Title = "Edytuj przedział cenowy";
                     PriceFrom = Convert.ToString(priceInterval.PriceInterval.PriceFrom);
                     PriceTo = Convert.ToString(priceInterval.PriceInterval.PriceTO);

@@ -200,10 +200,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 switch (_mode)
                 {
-                    case Mode.Add:
+                    case Mode.Adding:
                         AddRotation();
                         break;
-                    case Mode.Edit:
+                    case Mode.Editing:
                         EditRotation();
                         break;
                 }
@@ -237,11 +237,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (_mode)
             {
-                case Mode.Add:
+                case Mode.Adding:
                     ActionName = "Dodaj rotacje";
                     WindowName = "Dodawanie rotacji";
                     break;
-                case Mode.Edit:
+                case Mode.Editing:
                     ActionName = "Edytuj rotacje";
                     WindowName = "Edycja rotacji";
                     SetValuesToUserInputs();

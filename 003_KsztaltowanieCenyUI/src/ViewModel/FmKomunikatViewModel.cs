@@ -77,7 +77,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // before the user can abort, or the call throws NullReferenceException.
             AbortCommand = new RelayCommand(() => { CloseWindow(); });
             // Both steps switch on CommunicatType, so it must be set before them; any value other
-            // than Info, Error or Alert leaves Icon and Title null.
+            // than Information, Error or Warning leaves Icon and Title null.
             AddIconToForm();
             AssaignTitle();
         }
@@ -85,13 +85,13 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (CommunicatType)
             {
-                case CommunicationType.Info:
+                case CommunicationType.Information:
                     Title = "Informacja";
                     break;
                 case CommunicationType.Error:
                     Title = "Błąd";
                     break;
-                case CommunicationType.Alert:
+                case CommunicationType.Warning:
                     Title = "Uwaga";
                     break;
                 default:
@@ -105,7 +105,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private void AddIconToForm()
         {
             switch (CommunicatType) {
-                case CommunicationType.Info:
+                case CommunicationType.Information:
                     // These are relative URIs resolved from the view's location, so moving the
                     // view or the Assets folder breaks the image.
                     Icon = "../Assets/info.png";
@@ -113,7 +113,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 case CommunicationType.Error:
                     Icon = "../Assets/error.png";
                     break;
-                case CommunicationType.Alert:
+                case CommunicationType.Warning:
                     Icon = "../Assets/alert.png";
                     break;
                 default:

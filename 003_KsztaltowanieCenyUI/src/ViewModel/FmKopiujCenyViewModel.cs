@@ -5,7 +5,7 @@ using KsztaltowanieCeny.Logic.Abstract;
 using KsztaltowanieCeny.Logic.Models;
 using KsztaltowanieCeny.UI.Helpers;
 using KsztaltowanieCeny.UI.Models;
-using KsztaltowanieCeny.UI.Models.Messages;
+using TreeNode = KsztaltowanieCeny.Logic.Models.TreeNode;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -149,7 +149,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         /// </summary>
         private void SaveBranchChanges(object o)
         {
-            var tree = LocalConverter.GetField(o);
+            var tree = (TreeNode)LocalConverter.GetField(o);
             if (!BranchesToChange.Contains(tree))
             {
                 BranchesToChange.Add(tree);

@@ -346,11 +346,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
             switch (currentBranchType)
             {
                 case BranchType.Rotation:
-                case BranchType.GrupaUpustowa:
-                case BranchType.PodGrupa:
+                case BranchType.DiscountGroup:
+                case BranchType.SubGroup:
                     UniversalGroup = _collectionModification.GenerateDataForAddToBranchVM(AlreadySavedOnBranch, RawObjects, _currentBranchType);
                     break;
-                case BranchType.PrzedzialyCenowe:
+                case BranchType.PriceIntervals:
                     // Copy mode lists the raw price ranges not yet saved. Otherwise it lists the
                     // ranges that are already children of the base node.
                     if (copyIntervals)
@@ -388,12 +388,12 @@ namespace KsztaltowanieCeny.UI.ViewModel
             switch (baseObject)
             {
                 case DiscountGroup _:
-                    ParentType = BranchType.GrupaUpustowa;
+                    ParentType = BranchType.DiscountGroup;
                     DG = baseObject as DiscountGroup;
                     Parent = baseObject as DiscountGroup;
                     break;
                 case SubGroup _:
-                    ParentType = BranchType.PodGrupa;
+                    ParentType = BranchType.SubGroup;
                     SG = baseObject as SubGroup;
                     Parent = baseObject as SubGroup;
                     break;
@@ -403,7 +403,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     Parent = baseObject as Rotation;
                     break;
                 case PriceIntervals _:
-                    ParentType = BranchType.PrzedzialyCenowe;
+                    ParentType = BranchType.PriceIntervals;
                     PI = baseObject as PriceIntervals;
                     Parent = baseObject as PriceIntervals;
                     break;
@@ -415,7 +415,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             // Price range mode shows the add/edit/delete buttons and hides assign. Every other
             // mode does the opposite.
-            if (cb == BranchType.PrzedzialyCenowe)
+            if (cb == BranchType.PriceIntervals)
             {
                 IsVisible = true;
                 IsVisibleAssign = false;
@@ -432,7 +432,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             _windowManager.OpenWindowToAddOrEditPriceIntervals(new PriceIntervalsHandler()
             {
-                Mode = Mode.Add,
+                Mode = Mode.Adding,
                 BranchType = ParentType,
                 PriceInterval = new PriceIntervals() { Parent = (dynamic)Parent },
                 AllPriceInterval = PriceIntervals,
@@ -469,13 +469,13 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (ParentType)
             {
-                case BranchType.GrupaUpustowa:
+                case BranchType.DiscountGroup:
                     AssaignToDiscountGroup(selectedPosition);
                     break;
                 case BranchType.Rotation:
                     AssaignToRotation(selectedPosition.ToList());
                     break;
-                case BranchType.PodGrupa:
+                case BranchType.SubGroup:
                     AssaignToSubGroup(selectedPosition.ToList());
                     break;
             }
@@ -509,14 +509,14 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         _rotationService.CreateNew(selectedRotation);
                         _dictionaryDiscoutGroupService.AddNewDiscoutPositionToDictionary(selectedRotation, selectedRotation.Name);
                         break;
-                    case BranchType.PodGrupa:
+                    case BranchType.SubGroup:
                         var selectedSubGroup = (RawObjects as SubGroup[]).FirstOrDefault(w => w.ID == item.ID);
                         selectedSubGroup.SubGroupParent = DG.ID;
                         selectedSubGroup.Parent = DG;
                         _subGroupService.CreateNew(selectedSubGroup);
                         _dictionaryDiscoutGroupService.AddNewDiscoutPositionToDictionary(selectedSubGroup, selectedSubGroup.Name);
                         break;
-                    case BranchType.PrzedzialyCenowe:
+                    case BranchType.PriceIntervals:
                         var selectedPriceInterval = (RawObjects as PriceIntervals[]).FirstOrDefault(w => w.ID == item.ID);
                         selectedPriceInterval.DiscoutGroup = DG.ID;
                         selectedPriceInterval.Parent = DG;
@@ -555,7 +555,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                             _dictionaryDiscoutGroupService.AddNewDiscoutPositionToDictionary(selectedRotation, selectedRotation.Name);
                         }
                         break;
-                    case BranchType.PrzedzialyCenowe:
+                    case BranchType.PriceIntervals:
                         var selectedPriceInterval = (RawObjects as PriceIntervals[]).Where(w => w.ID == item.ID).FirstOrDefault();
                         if (selectedPriceInterval != null)
                         {
@@ -607,7 +607,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     var priceIntervalsHandler = new PriceIntervalsHandler()
                     {
                         BranchType = item.BranchType,
-                        Mode = Mode.Edit,
+                        Mode = Mode.Editing,
                         PriceInterval = PriceIntervals.Where(w => w.ID == item.ID).FirstOrDefault(),
                         AllPriceInterval = PriceIntervals,
                         OnScreenCommunication = _communication

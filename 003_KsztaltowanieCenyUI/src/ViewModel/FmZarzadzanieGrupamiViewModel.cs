@@ -265,10 +265,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (_type)
             {
-                case BranchType.DiscountGroups:
+                case BranchType.DiscountGroup:
                     RemoveDiscountGroup();
                     break;
-                case BranchType.Subgroup:
+                case BranchType.SubGroup:
                     RemoveSubGroup();
                     break;
                 default:
@@ -292,10 +292,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (_type)
             {
-                case BranchType.DiscountGroups:
+                case BranchType.DiscountGroup:
                     EditDiscountGroup();
                     break;
-                case BranchType.Subgroup:
+                case BranchType.SubGroup:
                     EditSubGroup();
                     break;
                 default:
@@ -310,10 +310,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (_type)
             {
-                case BranchType.DiscountGroups:
+                case BranchType.DiscountGroup:
                     AddNewDiscountGroup();
                     break;
-                case BranchType.Subgroup:
+                case BranchType.SubGroup:
                     AddNewSubGroup();
                     break;
                 default:
@@ -373,8 +373,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 GroupHandler groupHandler = new GroupHandler
                 {
-                    BranchType = BranchType.Subgroup,
-                    Mode = Mode.Edit,
+                    BranchType = BranchType.SubGroup,
+                    Mode = Mode.Editing,
                     WindowManager = _windowManager,
                     Group = SubGroups.First(f => f.ID == i),
                     DictionaryDiscoutGroupService = _dictionaryDiscoutGroupService
@@ -396,8 +396,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 GroupHandler handler = new GroupHandler
                 {
-                    BranchType = BranchType.DiscountGroups,
-                    Mode = Mode.Edit,
+                    BranchType = BranchType.DiscountGroup,
+                    Mode = Mode.Editing,
                     WindowManager = _windowManager,
                     Group = DiscountGroups.Where(w => w.ID == group.ID).FirstOrDefault(),
                     DictionaryDiscoutGroupService = _dictionaryDiscoutGroupService,
@@ -414,8 +414,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             GroupHandler handler = new GroupHandler
             {
-                BranchType = BranchType.Subgroup,
-                Mode = Mode.Add,
+                BranchType = BranchType.SubGroup,
+                Mode = Mode.Adding,
                 WindowManager = _windowManager,
                 DictionaryDiscoutGroupService = _dictionaryDiscoutGroupService
             };
@@ -427,8 +427,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             var handler = new GroupHandler
             {
-                BranchType = BranchType.DiscountGroups,
-                Mode = Mode.Add,
+                BranchType = BranchType.DiscountGroup,
+                Mode = Mode.Adding,
                 WindowManager = _windowManager,
                 DictionaryDiscoutGroupService = _dictionaryDiscoutGroupService,
             };
@@ -474,13 +474,13 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             switch (_type)
             {
-                case BranchType.DiscountGroups:
+                case BranchType.DiscountGroup:
                     LoadRawDiscountGroup();
                     UniversalGroup =
                         new ObservableCollection<UniversalGroup>(
                             Converters.ConvertToUniversalGroup(DiscountGroups.ToArray()).OrderBy(d => d.Name));
                     break;
-                case BranchType.Subgroup:
+                case BranchType.SubGroup:
                     LoadSubGroup();
                     break;
             }

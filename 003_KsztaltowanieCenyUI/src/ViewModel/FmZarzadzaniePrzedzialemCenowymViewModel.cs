@@ -99,7 +99,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // after all of them are handled.
             foreach (PriceIntervals pi in PriceIntervals.Where(w => w.IsCheckedInMenu))
             {
-                var p = new PriceIntervalsHandler() { BranchType = _utility.SetBranch(pi), Mode = Mode.Edit, PriceInterval = pi};
+                var p = new PriceIntervalsHandler() { BranchType = _utility.SetBranch(pi), Mode = Mode.Editing, PriceInterval = pi};
                 _windowManager.OpenWindowToAddOrEditPriceIntervals(p);
             }
             ReloadPositions();
@@ -116,7 +116,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private void AddNewPriceInterval()
         {
             // New intervals always start at the DiscountGroup branch level.
-            var p = new PriceIntervalsHandler() { BranchType = BranchType.DiscountGroup, Mode = Mode.New };
+            var p = new PriceIntervalsHandler() { BranchType = BranchType.DiscountGroup, Mode = Mode.Adding };
             _windowManager.OpenWindowToAddOrEditPriceIntervals(p);
             ReloadPositions();
         }

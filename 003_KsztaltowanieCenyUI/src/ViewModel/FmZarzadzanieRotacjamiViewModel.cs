@@ -6,9 +6,7 @@ using KsztaltowanieCeny.Logic.Abstract;
 using KsztaltowanieCeny.Logic.Models;
 using KsztaltowanieCeny.Logic.Models.Enums;
 using KsztaltowanieCeny.Logic.Service.Branches;
-using KsztaltowanieCeny.Logic.Service.DictionaryDiscoutGroup;
 using KsztaltowanieCeny.UI.Helpers;
-using Zwrotnica.UI.Validation;
 
 using System.Collections.ObjectModel;
 using KsztaltowanieCeny.UI.Models;
@@ -203,7 +201,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 foreach (var element in selected) // Otworz okno do edycji rotacji
                 {
                     // Przekazywana rotacja jest by edytować na tej podstawie
-                    RotationHandler rh = new RotationHandler() { WindowManager = new WindowManager(), Mode = Mode.EditMode, SingleRotation = element };
+                    RotationHandler rh = new RotationHandler() { WindowManager = new WindowManager(), Mode = Mode.Editing, SingleRotation = element };
                     _windowManager.OpenWindowToAddOrEditRotations(rh);
                 }
                 OnReloadSubGroupsButtonClick();
@@ -219,7 +217,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             if (Rotations != null)
             {
                 // Otworz okno do dodania rotacji
-                RotationHandler rh = new RotationHandler() { WindowManager = new WindowManager(), Mode = Mode.AddMode };
+                RotationHandler rh = new RotationHandler() { WindowManager = new WindowManager(), Mode = Mode.Adding };
                 // The add window gets no rotation. The list reloads after it returns, whether or
                 // not anything was added.
                 _windowManager.OpenWindowToAddOrEditRotations(rh);

@@ -29,7 +29,7 @@ namespace KsztaltowanieCeny.UI.Helpers.Facades
             {
                 MiddleText = "Przedział od: ",
                 WindowManager = windowManager,
-                BranchType = BranchType.PriceInterval,
+                BranchType = BranchType.PriceIntervals,
                 Title = "Przypisz przedział cenowy",
                 RawObjects = priceIntervals.ToArray()
             };

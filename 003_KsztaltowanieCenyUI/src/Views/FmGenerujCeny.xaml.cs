@@ -1,0 +1,20 @@
+using KsztaltowanieCeny.UI.Models;
+using KsztaltowanieCeny.UI.ViewModel;
+using System.Windows;
+
+namespace KsztaltowanieCeny.UI.Views
+{
+    /// <summary>
+    /// Interaction logic for FmGenerujCeny.xaml
+    /// </summary>
+    public partial class FmGenerujCeny : Window
+    {
+        public FmGenerujCeny(PriceGeneratorVM pgvm)
+        {
+            InitializeComponent();
+            var z = new FmGenerujCenyViewModel(pgvm);
+            DataContext = z;
+            z.CloseAction = Close;
+        }
+    }
+}
