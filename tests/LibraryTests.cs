@@ -2,6 +2,7 @@ using KsztaltowanieCeny.Logic.Helpers;
 using KsztaltowanieCeny.Logic.Models;
 using KsztaltowanieCeny.Logic.Service;
 using KsztaltowanieCeny.Logic.Service.Branches;
+using KsztaltowanieCeny.UI.Helpers;
 using SelroTro.MotoCls.Models.KsztaltowanieCeny;
 using SelroTro.MotoDB;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
@@ -34,6 +35,43 @@ namespace KsztaltowanieCeny.Tests
             handler.SetMissingArticleGroupPosition(positions, branch);
             handler.RemoveSavedArticleGroupPositions(positions, new ArticleGroupLogicService().GetAllPositions().ToList());
             new ArticleGroupHandler().CreateNew(positions);
+        }
+
+        [Fact]
+        public void AssignedArticlesAreSavedOnceAndPlacedByPrice()
+        {
+            AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 2 }, 1, 2);
+            AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 1, 2);
+            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
+
+            var saved = new ArticleGroupLogicService().GetAllPositions();
+            Assert.All(saved, a => Assert.Equal(1, a.DiscountGroup));
+            var articles = new List<ArticleDTO> { new ArticleDTO { Id = 1 }, new ArticleDTO { Id = 3 } };
+            Assert.Equal(new[] { 1 }, LookupHelper.FindArticleFromAlreadySaved(ref articles, saved.ToList()).Select(s => s.Id));
+
+            var builder = new TreeBuilder(new BranchHandler().GetBranches());
+            builder.CreateTree();
+            new Utility().AssignArticlesToTree(builder.TreeNode, saved, 10);
+
+            var group = builder.TreeNode.Children.Single(s => s.ID == 1);
+            Assert.Equal("BOF100", group.Children.OfType<PriceIntervals>().Single().Children.Single().Name);
+            Assert.Equal("BOF200", group.Children.OfType<General>().Single().Children.Single().Name);
+            Assert.Equal(2, group.CounterChildren);
+        }
+
+        [Fact]
+        public void UnassignedArticleLeavesItsBranch()
+        {
+            AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 2);
+            var builder = new TreeBuilder(new BranchHandler().GetBranches());
+            builder.CreateTree();
+            new Utility().AssignArticlesToTree(builder.TreeNode, new ArticleGroupLogicService().GetAllPositions(), 10);
+            var general = builder.TreeNode.Children.Single(s => s.ID == 1).Children.OfType<General>().Single();
+            var article = (ArticleGroup)general.Children.Single();
+
+            Assert.True(new Utility().UnAssignPositionFromBranch(new DiscountTreePositionDTO { DiscountGroup = 1 }, article, builder.TreeNode));
+            Assert.Empty(general.Children);
+            Assert.False(new Utility().UnAssignPositionFromBranch(new DiscountTreePositionDTO { DiscountGroup = 3 }, article, builder.TreeNode));
         }
 
         [Fact]

@@ -12,5 +12,14 @@ namespace KsztaltowanieCeny.UI.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        public int UserID {
+            get {
+                return ((int)(this["UserID"]));
+            }
+        }
     }
 }

@@ -1,0 +1,62 @@
+using KsztaltowanieCeny.Logic.Models;
+using KsztaltowanieCeny.Logic.Models.Enums;
+using KsztaltowanieCeny.Logic.Service.Branches;
+using KsztaltowanieCeny.UI.Models;
+using KsztaltowanieCeny.UI.ViewModel;
+using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
+using System.Linq;
+using Xunit;
+
+namespace KsztaltowanieCeny.Tests
+{
+    public class MainWindowTests : Database
+    {
+        [Fact]
+        public void TreeShowsBranchesWithArticlesAndCommandsOpenTheirWindows()
+        {
+            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Klocki", DefaultValue = 28, SubGroupParent = 1 });
+            new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 2 });
+            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
+            LibraryTests.AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 1, 2);
+            var windows = new TestWindowManager();
+
+            var vm = new FmKsztaltowanieCenyViewModel(windows);
+
+            var group = (DiscountGroup)vm.Tree.Children.Single(s => s.Name == "Filtry");
+            Assert.Equal("BOF100", group.Children.OfType<PriceIntervals>().Single().Children.Single().Name);
+            Assert.Equal("BOF200", group.Children.OfType<General>().Single().Children.Single().Name);
+            var subGroup = group.Children.OfType<SubGroup>().Single();
+            subGroup.IsExpanded = true;
+            Assert.Equal("Szybka", subGroup.Rotations.Single().Name);
+
+            group.IsSelected = true;
+            vm.GeneratePricesCommand.Execute(null);
+            var generator = (PriceGeneratorVM)windows.Opened.Last();
+            Assert.Equal(new[] { 40m, 30m }, generator.gpd.OrderBy(o => o.Id).Select(s => s.Precent));
+            Assert.Equal(1, generator.UserID);
+            Assert.Equal(5, generator.sp.Count);
+            vm.CopyPriceIntervalsCommand.Execute(null);
+            Assert.Equal("Filtry", ((CopyPriceVM)windows.Opened.Last()).ChosenBranch.Name);
+            vm.Tree.Children.Single(s => s.Name == "Filtry").IsSelected = true;
+            vm.AssignRotationCommand.Execute(null);
+            var assign = (AssaignToBranch)windows.Opened.Last();
+            Assert.Equal(BranchType.Rotation, assign.BranchType);
+            Assert.Equal(1, ((DiscountGroup)assign.BaseObject).ID);
+            Assert.Equal(2, assign.RawObjects.Length);
+
+            vm.OpenDiscountGroupsCommand.Execute(null);
+            Assert.Equal(BranchType.DiscountGroup, ((GroupManagementDictionary)windows.Opened.Last()).BranchType);
+            vm.OpenSubGroupsCommand.Execute(null);
+            Assert.Equal(BranchType.SubGroup, ((GroupManagementDictionary)windows.Opened.Last()).BranchType);
+            vm.OpenPriceIntervalsCommand.Execute(null);
+            Assert.NotNull(((PriceIntervalsDictionary)windows.Opened.Last()).PiService);
+            vm.OpenRotationsCommand.Execute(null);
+            Assert.Same(windows, windows.Opened.Last());
+            vm.OpenHistoryCommand.Execute(null);
+            Assert.Equal(1, ((HistoryInitialization)windows.Opened.Last()).UserID);
+
+            vm.SearchFilter = "hamul";
+            Assert.Equal("Hamulce", Assert.Single(vm.Tree.Children).Name);
+        }
+    }
+}
