@@ -13,18 +13,22 @@ namespace KsztaltowanieCeny.Tests
     /// </summary>
     public abstract class Database : IDisposable
     {
+        static readonly string Sample = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KsztaltowanieCeny.json"));
         readonly string _path = Path.GetTempFileName();
 
         protected Database()
         {
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KsztaltowanieCeny.json"), _path, true);
+            File.WriteAllText(_path, Sample);
             Environment.SetEnvironmentVariable(StandInDatabase.PathVariable, _path);
             Mappings.Configure();
         }
 
+        /// <summary>
+        /// The variable keeps pointing at the copy, so an error logged late never reaches the
+        /// sample beside the tests.
+        /// </summary>
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable(StandInDatabase.PathVariable, null);
             File.Delete(_path);
         }
     }

@@ -34,7 +34,7 @@ namespace KsztaltowanieCeny.Tests
             var generator = (PriceGeneratorVM)windows.Opened.Last();
             Assert.Equal(new[] { 40m, 30m }, generator.gpd.OrderBy(o => o.Id).Select(s => s.Precent));
             Assert.Equal(1, generator.UserID);
-            Assert.Equal(5, generator.sp.Count);
+            Assert.Equal(new[] { 0, 1, 2, 3 }, generator.sp.Select(s => s.Id));
             vm.CopyPriceIntervalsCommand.Execute(null);
             Assert.Equal("Filtry", ((CopyPriceVM)windows.Opened.Last()).ChosenBranch.Name);
             vm.Tree.Children.Single(s => s.Name == "Filtry").IsSelected = true;

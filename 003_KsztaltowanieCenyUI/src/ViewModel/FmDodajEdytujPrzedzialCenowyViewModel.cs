@@ -273,7 +273,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // whose parent is the discount group. Any other BranchType leaves the ids unset.
             switch (BranchType)
             {
-                case BranchType.PriceIntervals:
+                case BranchType.Rotation:
                     SetRotationParent(node);
                     break;
                 case BranchType.DiscountGroup:

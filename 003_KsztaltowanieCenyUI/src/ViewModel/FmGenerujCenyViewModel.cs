@@ -251,6 +251,27 @@ namespace KsztaltowanieCeny.UI.ViewModel
             _communication = pgvm.OnScreenCommunication;
             _historyService = pgvm.HistoryService;
             CloseWindowCommand = new RelayCommand(OnCloseWindowCommand);
+            ChangePriceCommand = new RelayCommand(OnChangePriceCommand);
+        }
+
+        /// <summary>
+        /// Zmien ceny: applies the new prices of the rows shown and records them in the history
+        /// for the user.
+        /// </summary>
+        private void OnChangePriceCommand()
+        {
+            var prices = TreeArticles.ToList();
+            try
+            {
+                _priceService.ChangePrice(prices);
+                _historyService.CreateNew(Converters.ConvertoToHistoryBase(prices, UserID));
+                _communication.ConfirmPriceChange();
+            }
+            catch (Exception e)
+            {
+                _exceptionHandler.SaveExceptionInDB("OnChangePriceCommand", "Zmiana cen", e);
+                _communication.ShowError("Nie udało się zmienić cen");
+            }
         }
 
         /// <summary>

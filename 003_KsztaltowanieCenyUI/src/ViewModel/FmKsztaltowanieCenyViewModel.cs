@@ -197,7 +197,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 UserID = _userID,
                 gpd = prices,
-                sp = Enum.GetValues(typeof(PriceComboBox)).Cast<PriceComboBox>().Select(s => new SalePrice { Id = (int)s, Name = s.ToString() }).ToList(),
+                // The retail price itself is no base for a new one: the generator prices from the others.
+                sp = Enum.GetValues(typeof(PriceComboBox)).Cast<PriceComboBox>().Where(w => w != PriceComboBox.BaseSalesPrice).Select(s => new SalePrice { Id = (int)s, Name = s.ToString() }).ToList(),
                 PriceService = new PriceChangeService(),
                 HistoryService = new HistoryService(),
                 OnScreenCommunication = new OnScreenCommunication(_windowManager)

@@ -7,6 +7,7 @@ using KsztaltowanieCeny.Logic.Models;
 using KsztaltowanieCeny.Logic.Models.Enums;
 using KsztaltowanieCeny.UI.Helpers;
 using KsztaltowanieCeny.UI.Models;
+using KsztaltowanieCeny.UI.Service;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;
@@ -99,7 +100,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // after all of them are handled.
             foreach (PriceIntervals pi in PriceIntervals.Where(w => w.IsCheckedInMenu))
             {
-                var p = new PriceIntervalsHandler() { BranchType = _utility.SetBranch(pi), Mode = Mode.Editing, PriceInterval = pi};
+                var p = new PriceIntervalsHandler() { BranchType = _utility.SetBranch(pi), Mode = Mode.Editing, PriceInterval = pi, AllPriceInterval = PriceIntervals, OnScreenCommunication = new OnScreenCommunication(_windowManager) };
                 _windowManager.OpenWindowToAddOrEditPriceIntervals(p);
             }
             ReloadPositions();
@@ -115,8 +116,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
         }
         private void AddNewPriceInterval()
         {
-            // New intervals always start at the DiscountGroup branch level.
-            var p = new PriceIntervalsHandler() { BranchType = BranchType.DiscountGroup, Mode = Mode.Adding };
+            // New intervals of the dictionary hang on no branch.
+            var p = new PriceIntervalsHandler() { BranchType = BranchType.NoBranch, Mode = Mode.Adding, PriceInterval = new PriceIntervals(), AllPriceInterval = PriceIntervals, OnScreenCommunication = new OnScreenCommunication(_windowManager) };
             _windowManager.OpenWindowToAddOrEditPriceIntervals(p);
             ReloadPositions();
         }
