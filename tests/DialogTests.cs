@@ -30,6 +30,14 @@ namespace KsztaltowanieCeny.Tests
             return main;
         }
 
+        void SaveGroupForm(GroupHandler gh, string name, string defaultValue)
+        {
+            var form = new FmDodajEdytujGrupyViewModel(gh) { CloseAction = () => _windows.Closed++ };
+            form.Name = name;
+            form.DefaultValue = defaultValue;
+            form.AddOrEditGroupCommand.Execute(null);
+        }
+
         [Fact]
         public void DiscountGroupsAreAddedSearchedEditedAndDeleted()
         {
@@ -37,12 +45,7 @@ namespace KsztaltowanieCeny.Tests
             _windows.Window = o =>
             {
                 if (o is GroupHandler gh)
-                {
-                    var form = new FmDodajEdytujGrupyViewModel(gh) { CloseAction = () => _windows.Closed++ };
-                    form.Name = name;
-                    form.DefaultValue = "12";
-                    form.AddOrEditGroupCommand.Execute(null);
-                }
+                    SaveGroupForm(gh, name, "12");
                 if (o is GroupManagementDictionary gmd)
                 {
                     var list = new FmZarzadzanieGrupamiViewModel(gmd);
@@ -71,12 +74,7 @@ namespace KsztaltowanieCeny.Tests
             _windows.Window = o =>
             {
                 if (o is GroupHandler gh)
-                {
-                    var form = new FmDodajEdytujGrupyViewModel(gh) { CloseAction = () => { } };
-                    form.Name = name;
-                    form.DefaultValue = "20";
-                    form.AddOrEditGroupCommand.Execute(null);
-                }
+                    SaveGroupForm(gh, name, "20");
                 if (o is GroupManagementDictionary gmd)
                 {
                     var list = new FmZarzadzanieGrupamiViewModel(gmd);

@@ -1,8 +1,7 @@
 namespace KsztaltowanieCeny.Repository.Abstract
 {
     /// <summary>
-    /// Common operations for the data tables, though not every member listed here is shown
-    /// implemented in the services that declare it.
+    /// Common operations for the data tables.
     /// </summary>
     public interface IBranch<T>
     {

@@ -107,7 +107,8 @@ namespace KsztaltowanieCeny.Logic.Helpers
             ArticleDTO[] articles = Converters.ConvertToArticle(new ZWInne().GetArticleByID(alreadySavedArticles.Select(s => s.ArticleID).ToArray(), warehouseHeadquarterID, null).ToArray()).ToArray();
             AddArticlesName(alreadySavedArticles, articles.ToList());
 
-            foreach (var branchArticles in alreadySavedArticles.GroupBy(g => new { g.DiscountGroup, g.SubGroup, g.Rotation }))
+            //Positions attached to no discount group have no branch on the tree
+            foreach (var branchArticles in alreadySavedArticles.Where(w => w.DiscountGroup > 0).GroupBy(g => new { g.DiscountGroup, g.SubGroup, g.Rotation }))
             {
                 DiscountTreePositionDTO chosenBranch = new DiscountTreePositionDTO { DiscountGroup = branchArticles.Key.DiscountGroup, SubGroup = branchArticles.Key.SubGroup, Rotation = branchArticles.Key.Rotation };
                 ITreeNode branch = FindBranch(chosenBranch, treeNode);
