@@ -315,6 +315,21 @@ namespace KsztaltowanieCeny.Tests
         }
 
         [Fact]
+        public void MarkupAndMarginFollowEachOther()
+        {
+            var form = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Editing, SingleRotation = new Rotation { Name = "Szybka", DefaultValue = 25 } });
+            Assert.Equal("20", form.ProfitMargin);
+
+            form.PropertyChanged += (sender, e) => { };
+            form.ProfitMargin = "50";
+            Assert.Equal("100", form.DefaultValue);
+            form.DefaultValue = "x";
+            Assert.Equal("", form.ProfitMargin);
+            Assert.NotEmpty(form["DefaultValue"]);
+            Assert.False(form.AddOrEditRotationsCommand.CanExecute(null));
+        }
+
+        [Fact]
         public void MessagesShowTheirTextTitleAndIcon()
         {
             var communication = new OnScreenCommunication(_windows);
