@@ -8,6 +8,7 @@ using KsztaltowanieCeny.UI.Service;
 using KsztaltowanieCeny.UI.ViewModel;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Xunit;
 
@@ -97,18 +98,19 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void RotationsAreAddedEditedAndDeleted()
         {
+            var closed = 0;
             _windows.Window = o =>
             {
                 if (o != _windows) return;
                 var list = new FmZarzadzanieRotacjamiViewModel(_windows);
                 // Add and edit hand their form a new WindowManager, which needs WPF; the form is
                 // created here with the handler those commands build.
-                var add = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Adding });
+                var add = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Adding }) { CloseAction = () => closed++ };
                 add.Name = "Wolna";
                 add.DefaultValue = "5";
                 add.AddOrEditRotationsCommand.Execute(null);
                 list.ReloadSubGroupsWithRottationsCommand.Execute(null);
-                var edit = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Editing, SingleRotation = list.Rotations.Single(s => s.Name == "Wolna") });
+                var edit = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Editing, SingleRotation = list.Rotations.Single(s => s.Name == "Wolna") }) { CloseAction = () => closed++ };
                 Assert.Equal("5", edit.DefaultValue);
                 edit.DefaultValue = "7";
                 edit.AddOrEditRotationsCommand.Execute(null);
@@ -122,7 +124,7 @@ namespace KsztaltowanieCeny.Tests
             new FmKsztaltowanieCenyViewModel(_windows).OpenRotationsCommand.Execute(null);
 
             Assert.Equal(new[] { "Pozycja została utworzona pomyślnie", "Pozycja została pomyślnie zmodyfikowana" }, Messages);
-            Assert.Equal(2, _windows.Closed);
+            Assert.Equal(2, closed);
         }
 
         [Fact]
@@ -317,10 +319,15 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void MarkupAndMarginFollowEachOther()
         {
+            var group = new FmDodajEdytujGrupyViewModel(new GroupHandler { WindowManager = _windows, Mode = Mode.Editing, BranchType = BranchType.DiscountGroup, Group = new DiscountGroup { ID = 1, Name = "Felgi", DefaultValue = 18 } });
+            ((INotifyPropertyChanged)group).PropertyChanged += (sender, e) => { };
+            group.ProfitMargin = "20";
+            Assert.Equal("25", group.DefaultValue);
+
             var form = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Editing, SingleRotation = new Rotation { Name = "Szybka", DefaultValue = 25 } });
             Assert.Equal("20", form.ProfitMargin);
 
-            form.PropertyChanged += (sender, e) => { };
+            ((INotifyPropertyChanged)form).PropertyChanged += (sender, e) => { };
             form.ProfitMargin = "50";
             Assert.Equal("100", form.DefaultValue);
             form.DefaultValue = "x";

@@ -4,7 +4,12 @@ using KsztaltowanieCeny.Logic.Service.Branches;
 using KsztaltowanieCeny.UI.Models;
 using KsztaltowanieCeny.UI.ViewModel;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
+using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Resources;
+using System.Runtime.CompilerServices;
+using System.Xml.Linq;
 using Xunit;
 
 namespace KsztaltowanieCeny.Tests
@@ -57,6 +62,17 @@ namespace KsztaltowanieCeny.Tests
 
             vm.SearchFilter = "hamul";
             Assert.Equal("Hamulce", Assert.Single(vm.Tree.Children).Name);
+        }
+
+        static string SourceFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
+
+        [Fact]
+        public void StartWindowIsAPageOfTheCompiledResources()
+        {
+            var start = XDocument.Load(Path.Combine(SourceFolder(), "../003_KsztaltowanieCenyUI/src/App.xaml")).Root.Attribute("StartupUri").Value;
+            var resources = new ResourceReader(typeof(FmKsztaltowanieCenyViewModel).Assembly.GetManifestResourceStream("KsztaltowanieCeny.UI.g.resources"));
+
+            Assert.Contains(Path.ChangeExtension(start, ".baml").ToLowerInvariant(), resources.Cast<DictionaryEntry>().Select(s => (string)s.Key));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
     /// Dialog model for adding or editing a discount group or subgroup, validated through
     /// IDataErrorInfo.
     /// </summary>
-    public class FmDodajEdytujGrupyViewModel : ViewModelBase, IDataErrorInfo
+    public class FmDodajEdytujGrupyViewModel : ViewModelBase, IDataErrorInfo, INotifyPropertyChanged
         {
             public bool HasError => Errors.Any();
 

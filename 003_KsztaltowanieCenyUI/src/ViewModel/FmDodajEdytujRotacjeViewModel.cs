@@ -219,7 +219,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 // Closes the dialog in every case: after a save, after a rejected duplicate and
                 // after an exception.
-                _windowManager.CloseLastWindow();
+                CloseAction.Invoke();
             }
         }
 
