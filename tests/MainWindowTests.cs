@@ -41,8 +41,17 @@ namespace KsztaltowanieCeny.Tests
             Assert.Equal(1, generator.UserID);
             Assert.Equal(new[] { 0, 1, 2, 3 }, generator.sp.Select(s => s.Id));
             vm.CopyPriceIntervalsCommand.Execute(null);
-            Assert.Equal("Filtry", ((CopyPriceVM)windows.Opened.Last()).ChosenBranch.Name);
-            vm.Tree.Children.Single(s => s.Name == "Filtry").IsSelected = true;
+            var copy = (CopyPriceVM)windows.Opened.Last();
+            Assert.Same(group, copy.ChosenBranch);
+            // Its own tree of branches: no articles and nothing ticked.
+            var copiedGroup = copy.GeneralTree.Children.Single(s => s.Name == "Filtry");
+            Assert.False(copiedGroup.IsSelected);
+            Assert.DoesNotContain(copiedGroup.Children, c => c is General);
+            var filtry = vm.Tree.Children.Single(s => s.Name == "Filtry");
+            filtry.Children.OfType<General>().Single().IsSelected = true;
+            vm.AssignRotationCommand.Execute(null);
+            Assert.Same(copy, windows.Opened.Last());
+            filtry.IsSelected = true;
             vm.AssignRotationCommand.Execute(null);
             var assign = (AssaignToBranch)windows.Opened.Last();
             Assert.Equal(BranchType.Rotation, assign.BranchType);

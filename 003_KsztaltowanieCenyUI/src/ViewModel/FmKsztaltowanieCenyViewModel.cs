@@ -161,16 +161,21 @@ namespace KsztaltowanieCeny.UI.ViewModel
             if (node != null) action(node);
         }
 
+        /// <summary>
+        /// The copy window ticks branches of a tree of its own, without articles.
+        /// </summary>
         private void CopyPriceIntervals(TreeNode node)
         {
+            var branches = new TreeBuilder(_branchService.GetBranches());
+            branches.CreateTree();
             _windowManager.OpenCopyPriceIntervalsWindow(new CopyPriceVM
             {
-                GeneralTree = Tree,
+                GeneralTree = branches.TreeNode,
                 ChosenBranch = node,
                 _windowManager = _windowManager,
                 _removeService = new RemoveBranchHandler(),
                 _communication = new OnScreenCommunication(_windowManager),
-                _treeBuilder = _treeBuilder,
+                _treeBuilder = branches,
                 _branchService = _branchService
             });
             LoadTree();

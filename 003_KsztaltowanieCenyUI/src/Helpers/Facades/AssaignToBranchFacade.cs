@@ -81,8 +81,8 @@ namespace KsztaltowanieCeny.UI.Helpers.Facades
                 RawObjects = rotations.ToArray()
             };
 
-            // The parent discount group wins over the subgroup; with both null, BaseObject and
-            // AlreadySavedOnBranch stay unset.
+            // The parent discount group wins over the subgroup; with both null there is nothing
+            // to assign to.
             if (selectedParentBranch != null)
             {
                 assaignToBranch.BaseObject = selectedParentBranch;
@@ -92,6 +92,10 @@ namespace KsztaltowanieCeny.UI.Helpers.Facades
             {
                 assaignToBranch.BaseObject = selectedItemSG;
                 assaignToBranch.AlreadySavedOnBranch = GetIdsSavedOnBranch(rotations, typeof(SubGroup), selectedItemSG.ID);
+            }
+            else
+            {
+                return null;
             }
 
             return assaignToBranch;
