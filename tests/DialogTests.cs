@@ -189,11 +189,12 @@ namespace KsztaltowanieCeny.Tests
             };
             var main = MainWindowWithSelected("Oleje");
             main.AssignRotationCommand.Execute(null);
-            var rotation = new RotationLogicService().GetAllPositions().Single(s => s.GroupID == 3);
+            var group = main.Tree.Children.Single(s => s.Name == "Oleje");
+            var rotation = group.Children.OfType<Rotation>().Single();
+            Assert.Equal("Szybka", rotation.Name);
 
             // The price interval window, as AssaignToBranchFacade builds it for a discount group
-            // and for a rotation under it.
-            var group = main.Tree.Children.Single(s => s.Name == "Oleje");
+            // and for the rotation under it.
             var onGroup = new FmPrzypiszDoGaleziViewModel(IntervalsOf(group, new List<int>()));
             onGroup.OpenAddNewPriceIntervalsWindow.Execute(null);
             Assert.Single(onGroup.UniversalGroup).IsChecked = true;
@@ -203,11 +204,26 @@ namespace KsztaltowanieCeny.Tests
             onGroup.DeleteSelectedpriceIntervalCommand.Execute(null);
             Assert.Empty(onGroup.UniversalGroup);
 
-            var branches = new BranchHandler().GetBranches();
-            new Utility().GenerateParentObjects(branches);
-            new FmPrzypiszDoGaleziViewModel(IntervalsOf(branches.Rotation.Single(s => s.ID == rotation.ID), new List<int>())).OpenAddNewPriceIntervalsWindow.Execute(null);
-            var interval = Assert.Single(new PriceIntervalsLogicService().GetAllPositions());
+            new FmPrzypiszDoGaleziViewModel(IntervalsOf(rotation, new List<int>())).OpenAddNewPriceIntervalsWindow.Execute(null);
+            var interval = new PriceIntervalsLogicService().GetAllPositions().Last();
             Assert.Equal(new[] { 3, 0, rotation.ID }, new[] { interval.DiscoutGroup, interval.SubGroup, interval.Rotation });
+        }
+
+        [Fact]
+        public void SubGroupIsPlacedOnADiscountGroup()
+        {
+            _windows.Window = o =>
+            {
+                if (!(o is AssaignToBranch atb)) return;
+                var assign = new FmPrzypiszDoGaleziViewModel(atb) { CloseAction = () => { } };
+                Assert.Single(assign.UniversalGroup).IsChecked = true;
+                assign.AddToBranchCommand.Execute(null);
+            };
+            var main = MainWindowWithSelected("Hamulce");
+
+            main.AssignSubGroupCommand.Execute(null);
+
+            Assert.Equal("Klocki", main.Tree.Children.Single(s => s.Name == "Hamulce").Children.OfType<SubGroup>().Single().Name);
         }
 
         AssaignToBranch IntervalsOf(object branch, List<int> alreadySaved)

@@ -11,7 +11,8 @@ namespace KsztaltowanieCeny.UI.Helpers
 {
     /// <summary>
     /// Builds the display tree from a flat set of branches: discount groups at the root, then price
-    /// intervals and subgroups under each group, then price intervals under each subgroup.
+    /// intervals, subgroups and rotations under each group, then price intervals and rotations
+    /// under each subgroup, and under each rotation its price intervals.
     /// </summary>
     public class TreeBuilder
     {
@@ -76,8 +77,30 @@ namespace KsztaltowanieCeny.UI.Helpers
                                 secondLevel.AddChild(t);
                             });
                         }
+
+                        AddRotations(secondLevel);
                     }
                 }
+
+                AddRotations(firstLvlItem);
+            }
+        }
+
+        /// <summary>
+        /// Places the rotations whose Parent is the group or subgroup under it, each with the price
+        /// intervals whose Parent is that rotation.
+        /// </summary>
+        private void AddRotations(TreeNode branch)
+        {
+            foreach (var rotation in treeBranches.Rotation.Where(w => w.Parent != null && w.Parent.GetType() == branch.GetType() && w.Parent.ID == branch.ID))
+            {
+                rotation.Parent = branch;
+                branch.AddChild(rotation);
+                Each(treeBranches.PriceIntervals.Where(w => w.Parent != null && w.Parent.GetType() == typeof(Rotation) && w.Parent.ID == rotation.ID), t =>
+                {
+                    t.Parent = rotation;
+                    rotation.AddChild(t);
+                });
             }
         }
 

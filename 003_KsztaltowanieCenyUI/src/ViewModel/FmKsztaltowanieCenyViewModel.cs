@@ -62,6 +62,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         public RelayCommand OpenHistoryCommand { get; }
         public RelayCommand<object> AssignPriceIntervalCommand { get; }
         public RelayCommand AssignRotationCommand { get; }
+        public RelayCommand AssignSubGroupCommand { get; }
         public RelayCommand CopyPriceIntervalsCommand { get; }
         public RelayCommand GeneratePricesCommand { get; }
 
@@ -80,6 +81,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // The price interval facade reads the branch from the tree item's panel it is given.
             AssignPriceIntervalCommand = new RelayCommand<object>(o => OpenAssignToBranch(new AssaignToBranchFacade().CreateAssaignToBranch_PriceInterval(_windowManager, _treeBuilder, o)));
             AssignRotationCommand = new RelayCommand(() => OnSelectedBranch(node => OpenAssignToBranch(new AssaignToBranchFacade().CreateAssaignToBranch_Rotation(_windowManager, _treeBuilder, node as DiscountGroup, node as SubGroup))));
+            AssignSubGroupCommand = new RelayCommand(() => OnSelectedBranch(node => OpenAssignToBranch(new AssaignToBranchFacade().CreateAssaignToBranch_SubGroup(_windowManager, _treeBuilder, node as DiscountGroup))));
             CopyPriceIntervalsCommand = new RelayCommand(() => OnSelectedBranch(CopyPriceIntervals));
             GeneratePricesCommand = new RelayCommand(() => OnSelectedBranch(GeneratePrices));
 

@@ -102,6 +102,29 @@ namespace KsztaltowanieCeny.UI.Helpers.Facades
         }
 
         /// <summary>
+        /// Subgroups are placed on a discount group only; for any other node this returns null.
+        /// </summary>
+        public AssaignToBranch CreateAssaignToBranch_SubGroup(IWindowManager windowManager, TreeBuilder treeBuilder, DiscountGroup selectedParentBranch)
+        {
+            if (selectedParentBranch == null)
+            {
+                return null;
+            }
+
+            var subGroups = treeBuilder.treeBranches.SubGroup;
+            return new AssaignToBranch
+            {
+                MiddleText = "Nazwa podgrupy: ",
+                WindowManager = windowManager,
+                BranchType = BranchType.SubGroup,
+                Title = "Przypisz podgrupę",
+                RawObjects = subGroups.ToArray(),
+                BaseObject = selectedParentBranch,
+                AlreadySavedOnBranch = GetIdsSavedOnBranch(subGroups, typeof(DiscountGroup), selectedParentBranch.ID)
+            };
+        }
+
+        /// <summary>
         /// Nodes without a parent are skipped; the result is empty, never null, when nothing
         /// matches.
         /// </summary>
