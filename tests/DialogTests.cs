@@ -164,7 +164,7 @@ namespace KsztaltowanieCeny.Tests
 
             new FmKsztaltowanieCenyViewModel(_windows).OpenPriceIntervalsCommand.Execute(null);
 
-            Assert.Equal(45m, Assert.Single(new PriceIntervalsLogicService().GetAllPositions()).DefaultValue);
+            Assert.Equal(new[] { 40m, 45m }, new PriceIntervalsLogicService().GetAllPositions().Select(s => s.DefaultValue));
         }
 
         [Fact]
@@ -234,7 +234,6 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void PriceIntervalsAreCopiedOntoAnotherBranch()
         {
-            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
             _windows.Window = o =>
             {
                 var copy = new FmKopiujCenyViewModel((CopyPriceVM)o, () => { });
@@ -255,8 +254,6 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void GeneratedPricesAreAppliedAndRecorded()
         {
-            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
-            LibraryTests.AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 1, 2);
             _windows.Window = o =>
             {
                 if (!(o is PriceGeneratorVM pgvm)) return;

@@ -42,7 +42,6 @@ namespace KsztaltowanieCeny.Tests
         {
             AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 2 }, 1, 2);
             AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 1, 2);
-            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
 
             var saved = new ArticleGroupLogicService().GetAllPositions();
             Assert.All(saved, a => Assert.Equal(1, a.DiscountGroup));
@@ -62,7 +61,6 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void UnassignedArticleLeavesItsBranch()
         {
-            AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 2);
             var builder = new TreeBuilder(new BranchHandler().GetBranches());
             builder.CreateTree();
             new Utility().AssignArticlesToTree(builder.TreeNode, new ArticleGroupLogicService().GetAllPositions(), 10);

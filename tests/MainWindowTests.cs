@@ -3,7 +3,6 @@ using KsztaltowanieCeny.Logic.Models.Enums;
 using KsztaltowanieCeny.Logic.Service.Branches;
 using KsztaltowanieCeny.UI.Models;
 using KsztaltowanieCeny.UI.ViewModel;
-using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
 using System.Collections;
 using System.IO;
 using System.Linq;
@@ -21,8 +20,6 @@ namespace KsztaltowanieCeny.Tests
         {
             new SubGroupLogicService().CreateNew(new SubGroup { Name = "Klocki", DefaultValue = 28, SubGroupParent = 1 });
             new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 2 });
-            new PriceIntervalsLogicService().CreateNew(new PriceIntervals { DiscoutGroup = 1, PriceFrom = 0, PriceTO = 50, DefaultValue = 40 });
-            LibraryTests.AssignArticles(new DiscountTreePositionDTO { DiscountGroup = 1 }, 1, 2);
             var windows = new TestWindowManager();
 
             var vm = new FmKsztaltowanieCenyViewModel(windows);
