@@ -99,22 +99,27 @@ namespace KsztaltowanieCeny.Tests
         }
 
         [Fact]
-        public void PriceChangeIsRecordedAndReverted()
+        public void PriceChangesAreRecordedAndRevertedToTheEarliestPrice()
         {
-            var prices = new List<PriceGeneratorDictionary> { new PriceGeneratorDictionary { Prefix = "BO", Index = "F200", OldDetal = 100, NewDetal = 120 } };
-            new PriceChangeService().ChangePrice(prices);
             var history = new HistoryService();
-            history.CreateNew(Converters.ConvertoToHistoryBase(prices, 1));
-            Assert.Equal(120m, PriceOf(2));
+            foreach (var price in new[] { 120m, 130m })
+            {
+                var prices = new List<PriceGeneratorDictionary> { new PriceGeneratorDictionary { Prefix = "BO", Index = "F200", OldDetal = PriceOf(2), NewDetal = price } };
+                new PriceChangeService().ChangePrice(prices);
+                history.CreateNew(Converters.ConvertoToHistoryBase(prices, 1));
+            }
+            Assert.Equal(130m, PriceOf(2));
 
-            var change = Assert.Single(history.GetAllPositionsSimpleView(new Logic.Models.History.HistoryFilters { DateFrom = DateTime.Today, DateTo = DateTime.Today }));
-            Assert.Equal("Administrator", change.UserName);
-            Assert.Equal(2, Assert.Single(history.GetAllPositions(change.ChangeID)).ArticleID);
+            var today = new Logic.Models.History.HistoryFilters { DateFrom = DateTime.Today, DateTo = DateTime.Today };
+            var changes = history.GetAllPositionsSimpleView(today).ToList();
+            Assert.Equal("Administrator", changes[0].UserName);
+            Assert.Equal(2, Assert.Single(history.GetAllPositions(changes[0].ChangeID)).ArticleID);
 
-            history.RevertChanges(new[] { change.ChangeID }, 1);
-            new PriceChangeService().ReverPriceChange(new[] { change.ChangeID });
+            var ids = changes.Select(s => s.ChangeID).ToArray();
+            history.RevertChanges(ids, 1);
+            new PriceChangeService().ReverPriceChange(ids);
             Assert.Equal(100m, PriceOf(2));
-            Assert.Equal(2, history.GetAllPositionsSimpleView(new Logic.Models.History.HistoryFilters { DateFrom = DateTime.Today, DateTo = DateTime.Today }).Count());
+            Assert.Equal(3, history.GetAllPositionsSimpleView(today).Count());
         }
 
         [Fact]

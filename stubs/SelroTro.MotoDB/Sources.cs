@@ -231,10 +231,13 @@ namespace SelroTro.MotoDB.KsztaltowanieCeny.Services
                 .Where(w => changes.TryGetValue(w.ArticleID, out var changeID) && changeID == w.ChangeID));
         }
 
+        /// <summary>
+        /// Latest entry first, so each article ends at the old price of its earliest entry.
+        /// </summary>
         void PutOldPricesBack(IEnumerable<HistoriaDTO> entries)
         {
             var articles = StandInDatabase.Read<ArticleRow>("artykuly");
-            foreach (var entry in entries)
+            foreach (var entry in entries.OrderByDescending(o => o.ID))
             {
                 foreach (var article in articles.Where(w => w.Id == entry.ArticleID))
                     article.BaseSalesPrice = entry.OldValue;
