@@ -30,7 +30,7 @@ namespace SelroTro.MotoDB
         {
             lock (_lock)
             {
-                return (Load()[table] as JArray ?? new JArray()).ToObject<List<T>>();
+                return (Load(FilePath)[table] as JArray ?? new JArray()).ToObject<List<T>>();
             }
         }
 
@@ -82,18 +82,20 @@ namespace SelroTro.MotoDB
         {
             lock (_lock)
             {
-                var root = Load();
+                // One path for the read and the write, so a late write never lands in another file.
+                var path = FilePath;
+                var root = Load(path);
                 var rows = root[table] as JArray;
                 if (rows == null)
                     root[table] = rows = new JArray();
                 change(rows);
-                File.WriteAllText(FilePath, root.ToString(Formatting.Indented));
+                File.WriteAllText(path, root.ToString(Formatting.Indented));
             }
         }
 
-        static JObject Load()
+        static JObject Load(string path)
         {
-            return File.Exists(FilePath) ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject();
+            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
         }
     }
 
