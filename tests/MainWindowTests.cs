@@ -70,6 +70,28 @@ namespace KsztaltowanieCeny.Tests
             Assert.Equal("Hamulce", Assert.Single(vm.Tree.Children).Name);
         }
 
+        [Fact]
+        public void SearchShowsEachFoundRotationOnceUnderItsGroupOrSubGroup()
+        {
+            new DiscountGroupLogicService().CreateNew(new DiscountGroup { Name = "Opony", DefaultValue = 10 });
+            new DiscountGroupLogicService().CreateNew(new DiscountGroup { Name = "Akcesoria", DefaultValue = 10 });
+            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Zimowe", DefaultValue = 10, SubGroupParent = 4 });
+            var rotations = new RotationLogicService();
+            rotations.CreateNew(new Rotation { Name = "Wolna", DefaultValue = 5, GroupID = 5 });
+            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 5 });
+            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 2 });
+            var vm = new FmKsztaltowanieCenyViewModel(new TestWindowManager());
+
+            vm.SearchFilter = "szyb";
+            var zimowe = Assert.Single(vm.Tree.Children.Single(s => s.Name == "Opony").Children.OfType<SubGroup>());
+            Assert.Equal(4, Assert.Single(zimowe.Children.OfType<Rotation>()).ID);
+            vm.SearchFilter = "wol";
+            Assert.Single(Assert.Single(vm.Tree.Children).Children.OfType<Rotation>(), r => r.Name == "Wolna");
+            vm.SearchFilter = "zim";
+            zimowe = Assert.Single(Assert.Single(vm.Tree.Children).Children.OfType<SubGroup>());
+            Assert.Equal(4, Assert.Single(zimowe.Children.OfType<Rotation>()).ID);
+        }
+
         static string SourceFolder([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
 
         [Fact]

@@ -48,21 +48,6 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
             // These loops run in parallel and add to shared lists, so every check-then-add stays
             // inside a lock to avoid duplicates and races.
-            sg.Result.AsParallel().ForAll(fa =>
-            {
-                var addDg = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == fa.SubGroupParent);
-                if (addDg != null)
-                {
-                    lock(_blockSubgroup)
-                    {
-                        if (!dg.Result.Any(a => a.ID == addDg.ID))
-                        {
-                            dg.Result.Add(addDg);
-                        }
-                    }
-                }
-            });
-
             // A rotation pulls in its owning discount group or subgroup, chosen by the runtime
             // type of its parent.
             f.Result.AsParallel().ForAll(item =>
@@ -97,10 +82,26 @@ namespace KsztaltowanieCeny.Logic.Helpers
                 }
             });
 
+            // A subgroup pulls in its discount group, after the rotation step added its subgroups.
+            sg.Result.AsParallel().ForAll(fa =>
+            {
+                var addDg = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == fa.SubGroupParent);
+                if (addDg != null)
+                {
+                    lock(_blockSubgroup)
+                    {
+                        if (!dg.Result.Any(a => a.ID == addDg.ID))
+                        {
+                            dg.Result.Add(addDg);
+                        }
+                    }
+                }
+            });
+
             // This runs after the parallel steps so that it sees every discount group they added.
             sg.Result.AddRange(rawList.Result.SubGroup.Where(w => dg.Result.Any(a => a.ID == w.Parent.ID && !sg.Result.Any(aa => aa.ID == w.ID))));
-            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && dg.Result.Any(a => a.ID == w.Parent.ID)));
-            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && sg.Result.Any(a => a != null && a.ID == w.ID)));
+            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && dg.Result.Any(a => a.ID == w.Parent.ID) && !f.Result.Any(aa => aa.ID == w.ID)));
+            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && sg.Result.Any(a => a != null && a.ID == w.Parent.ID) && !f.Result.Any(aa => aa.ID == w.ID)));
             
 
 
