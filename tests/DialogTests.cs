@@ -187,9 +187,12 @@ namespace KsztaltowanieCeny.Tests
                     form.AddOrEditPriceIntervalsCommand.Execute(null);
                 }
             };
-            var main = MainWindowWithSelected("Oleje");
+            // Numbered apart, Opony would take the id of Klocki, or Tarcze the id of Opony.
+            new DiscountGroupLogicService().CreateNew(new DiscountGroup { Name = "Opony", DefaultValue = 10 });
+            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Tarcze", DefaultValue = 10 });
+            var main = MainWindowWithSelected("Opony");
             main.AssignRotationCommand.Execute(null);
-            var group = main.Tree.Children.Single(s => s.Name == "Oleje");
+            var group = main.Tree.Children.Single(s => s.Name == "Opony");
             var rotation = group.Children.OfType<Rotation>().Single();
             Assert.Equal("Szybka", rotation.Name);
 
@@ -206,7 +209,7 @@ namespace KsztaltowanieCeny.Tests
 
             new FmPrzypiszDoGaleziViewModel(IntervalsOf(rotation, new List<int>())).OpenAddNewPriceIntervalsWindow.Execute(null);
             var interval = new PriceIntervalsLogicService().GetAllPositions().Last();
-            Assert.Equal(new[] { 3, 0, rotation.ID }, new[] { interval.DiscoutGroup, interval.SubGroup, interval.Rotation });
+            Assert.Equal(new[] { group.ID, 0, rotation.ID }, new[] { interval.DiscoutGroup, interval.SubGroup, interval.Rotation });
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace KsztaltowanieCeny.Tests
         public void TreeShowsBranchesWithArticlesAndCommandsOpenTheirWindows()
         {
             new SubGroupLogicService().CreateNew(new SubGroup { Name = "Klocki", DefaultValue = 28, SubGroupParent = 1 });
-            new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 2 });
+            new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 5 });
             var windows = new TestWindowManager();
 
             var vm = new FmKsztaltowanieCenyViewModel(windows);
@@ -75,11 +75,11 @@ namespace KsztaltowanieCeny.Tests
         {
             new DiscountGroupLogicService().CreateNew(new DiscountGroup { Name = "Opony", DefaultValue = 10 });
             new DiscountGroupLogicService().CreateNew(new DiscountGroup { Name = "Akcesoria", DefaultValue = 10 });
-            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Zimowe", DefaultValue = 10, SubGroupParent = 4 });
+            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Zimowe", DefaultValue = 10, SubGroupParent = 5 });
             var rotations = new RotationLogicService();
-            rotations.CreateNew(new Rotation { Name = "Wolna", DefaultValue = 5, GroupID = 5 });
-            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 5 });
-            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 2 });
+            rotations.CreateNew(new Rotation { Name = "Wolna", DefaultValue = 5, GroupID = 6 });
+            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 6 });
+            rotations.CreateNew(new Rotation { Name = "Szybka", DefaultValue = 5, GroupID = 7 });
             var vm = new FmKsztaltowanieCenyViewModel(new TestWindowManager());
 
             vm.SearchFilter = "szyb";

@@ -17,16 +17,18 @@ namespace SelroTro.MotoDB.KsztaltowanieCeny.Services
     {
         protected readonly string Table;
         protected readonly string IdName;
+        readonly string[] _idsSharedWith;
 
-        protected TableSource(string table, string idName)
+        protected TableSource(string table, string idName, params string[] idsSharedWith)
         {
             Table = table;
             IdName = idName;
+            _idsSharedWith = idsSharedWith;
         }
 
         public void CreateNew(T position)
         {
-            StandInDatabase.Add(Table, IdName, new object[] { position });
+            StandInDatabase.Add(Table, IdName, new object[] { position }, _idsSharedWith);
         }
 
         public void EditPosition(T position)
@@ -85,7 +87,7 @@ namespace SelroTro.MotoDB.KsztaltowanieCeny.Services
 
     public class SubGroupSource : TableSource<PodgrupaRabatowaDTO>
     {
-        public SubGroupSource() : base("podgrupy_rabatowe", "ID") { }
+        public SubGroupSource() : base("podgrupy_rabatowe", "ID", "grupy_rabatowe") { }
 
         public PodgrupaRabatowaDTO[] GetAllPositions(int idOfParent)
         {

@@ -40,16 +40,17 @@ namespace SelroTro.MotoDB
         }
 
         /// <summary>
-        /// Appends the rows, each under the next free value of its id column.
+        /// Appends the rows, each under the next free value of its id column, counted over the
+        /// tables that share their ids with this one too.
         /// </summary>
-        public static void Add(string table, string idName, IEnumerable<object> rows)
+        public static void Add(string table, string idName, IEnumerable<object> rows, params string[] idsSharedWith)
         {
             Change(table, t =>
             {
                 foreach (var row in rows)
                 {
                     var item = JObject.FromObject(row);
-                    item[idName] = t.Select(s => (int)s[idName]).DefaultIfEmpty(0).Max() + 1;
+                    item[idName] = t.Concat(idsSharedWith.SelectMany(s => t.Root[s] ?? new JArray())).Select(s => (int)s[idName]).DefaultIfEmpty(0).Max() + 1;
                     t.Add(item);
                 }
             });

@@ -48,7 +48,7 @@ namespace SelroTro.Zwrotnica
         public DiscountGroupDTO[] GetAllDiscountGroupPositions(int id) => GetDiscountGroups().Where(w => w.ID == id).ToArray();
         public DiscountGroupDTO[] GetParentDiscountGroupPosition() => GetDiscountGroups();
         public DiscountGroupDTO GetPositionByGroupName(string name) => GetDiscountGroups().FirstOrDefault(f => f.Name == name);
-        public void CreateNew(DiscountGroupDTO position) => StandInDatabase.Add(DiscountGroups, "ID", new object[] { position });
+        public void CreateNew(DiscountGroupDTO position) => StandInDatabase.Add(DiscountGroups, "ID", new object[] { position }, "podgrupy_rabatowe");
         public void EditPosition(DiscountGroupDTO position) => StandInDatabase.Edit(DiscountGroups, "ID", position);
         public void RemoveDiscountGroupPositions(int[] ids) => StandInDatabase.Remove(DiscountGroups, "ID", ids);
         #endregion
