@@ -123,6 +123,15 @@ namespace KsztaltowanieCeny.Tests
         }
 
         [Fact]
+        public void PriceIntervalsAreReadPerSubGroup()
+        {
+            var service = new PriceIntervalsLogicService();
+            service.CreateNew(new PriceIntervals { DiscoutGroup = 2, SubGroup = 4, PriceFrom = 0, PriceTO = 10, DefaultValue = 5 });
+
+            Assert.Equal(10m, Assert.Single(service.GetAllPositions(4)).PriceTO);
+        }
+
+        [Fact]
         public void DiscountRangesAreKeptPerPlaceInTheTree()
         {
             var service = new Repository.Services.Branches.DiscountRangeService();

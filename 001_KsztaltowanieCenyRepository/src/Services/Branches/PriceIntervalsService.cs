@@ -59,6 +59,7 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
                 try
                 {
                     res = ConvertToPriceIntervals(item);
+                    if (res == null) continue;
                     // ConvertToPriceIntervals already sets ID, so this line has no effect.
                     res.ID = item.przedzial_cenowy_id;
                     result.Add(res);
@@ -74,7 +75,7 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
         }
 
         /// <summary>
-        /// The id argument is not used, and every row is returned.
+        /// The intervals attached to the subgroup with the given id.
         /// </summary>
         public PriceIntervals[] GetAllPositions(int id)
         {
@@ -84,7 +85,8 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
             foreach (var item in temp)
             {
                 res = ConvertToPriceIntervals(item);
-                result.Add(res);
+                if (res != null && res.SubGroup == id)
+                    result.Add(res);
             }
             return result.ToArray();
         }
@@ -116,9 +118,8 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
                 catch (Exception ex)
                 {
                     _exceptionService.SaveExceptionInDB("ConvertToPriceIntervals", "Metoda deserializujaca JSON typu PriceIntervals obiekt " + item.data, ex);
-                    // On a parse error an empty object comes back instead of an exception, so the
-                    // loop in GetAllPositions rarely catches anything.
-                    return new PriceIntervals();
+                    // A row that cannot be parsed gives null, and the callers skip it.
+                    return null;
                 }
             }
         }
@@ -130,7 +131,7 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
 
         /// <summary>
         /// Filters in memory after reading every row, and empty fallback objects only match group
-        /// 0.
+        /// 0; rows that cannot be parsed are skipped.
         /// </summary>
         public PriceIntervals[] GetPositionsByDiscountGroup(int discountGroup)
         {
@@ -140,7 +141,7 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
             foreach (var item in temp)
             {
                 res = ConvertToPriceIntervals(item);
-                if (res.DiscoutGroup == discountGroup)
+                if (res != null && res.DiscoutGroup == discountGroup)
                     result.Add(res);
             }
             return result.ToArray();
