@@ -61,15 +61,24 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void UnassignedArticleLeavesItsBranch()
         {
+            new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 1 });
+            var onRotation = new DiscountTreePositionDTO { DiscountGroup = 1, Rotation = new RotationLogicService().GetAllPositions().Last().ID };
+            AssignArticles(onRotation, 1);
+            var saved = new ArticleGroupLogicService().GetAllPositions();
             var builder = new TreeBuilder(new BranchHandler().GetBranches());
             builder.CreateTree();
-            new Utility().AssignArticlesToTree(builder.TreeNode, new ArticleGroupLogicService().GetAllPositions(), 10);
-            var general = builder.TreeNode.Children.Single(s => s.ID == 1).Children.OfType<General>().Single();
+            new Utility().AssignArticlesToTree(builder.TreeNode, saved, 10);
+            var group = builder.TreeNode.Children.Single(s => s.ID == 1);
+            var general = group.Children.OfType<General>().Single();
             var article = (ArticleGroup)general.Children.Single();
 
             Assert.True(new Utility().UnAssignPositionFromBranch(new DiscountTreePositionDTO { DiscountGroup = 1 }, article, builder.TreeNode));
             Assert.Empty(general.Children);
             Assert.False(new Utility().UnAssignPositionFromBranch(new DiscountTreePositionDTO { DiscountGroup = 3 }, article, builder.TreeNode));
+            // The saved position of the article on the rotation has an id of its own.
+            var onRotationGeneral = group.Children.OfType<Rotation>().Single().Children.OfType<General>().Single();
+            Assert.True(new Utility().UnAssignPositionFromBranch(onRotation, saved.Single(s => s.ArticleID == 1), builder.TreeNode));
+            Assert.Empty(onRotationGeneral.Children);
         }
 
         [Fact]

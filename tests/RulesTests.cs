@@ -1,4 +1,6 @@
+using KsztaltowanieCeny.Logic.Helpers;
 using KsztaltowanieCeny.Logic.Models;
+using KsztaltowanieCeny.Logic.Models.Enums;
 using KsztaltowanieCeny.Logic.Service;
 using KsztaltowanieCeny.Logic.Validation;
 using SelroTro.Ogolne.Dto.KsztaltowanieCeny;
@@ -19,7 +21,7 @@ namespace KsztaltowanieCeny.Tests
         [InlineData("0", "", "20", "priceTo")]
         [InlineData("60", "50", "20", "priceFrom")]
         [InlineData("-5", "50", "20", "priceFrom")]
-        [InlineData("0", "50", "1000", "defaultValue")]
+        [InlineData("0", "50", "1001", "defaultValue")]
         [InlineData("0", "50", "-1", "defaultValue")]
         public void PriceIntervalInputsAreChecked(string from, string to, string defaultValue, string wrongField)
         {
@@ -35,7 +37,7 @@ namespace KsztaltowanieCeny.Tests
         public void NamesAndDefaultValuesAreChecked()
         {
             Assert.Empty(InputValidation.GetDefaultValueErrorDictionary("999"));
-            Assert.Contains("DefaultValue", InputValidation.GetDefaultValueErrorDictionary("1000").Keys);
+            Assert.Contains("DefaultValue", InputValidation.GetDefaultValueErrorDictionary("1001").Keys);
             Assert.Contains("DefaultValue", InputValidation.GetDefaultValueErrorDictionary("abc").Keys);
             Assert.Contains("DefaultValue", InputValidation.GetDefaultValueErrorDictionary(null).Keys);
             Assert.Empty(InputValidation.GetNameErrorDictionary(new[] { "Filtry" }));
@@ -74,10 +76,14 @@ namespace KsztaltowanieCeny.Tests
 
             var saved = new object[] { new PriceIntervals { ID = 1, PriceFrom = 10, PriceTO = 20 } };
             var savedOnBranch = new List<int> { 1 };
-            Assert.True(OverallValidation.ValidateIfSaveIsPossible(new[] { new UniversalGroup { PriceFrom = 30, PriceTo = 40 } }, Array.ConvertAll(saved, s => (PriceIntervals)s), savedOnBranch));
+            Assert.True(OverallValidation.ValidateIfSaveIsPossible(new[] { new UniversalGroup { PriceFrom = 30, PriceTo = 40 } }, saved, savedOnBranch));
             Assert.False(OverallValidation.ValidateIfSaveIsPossible(new[] { new UniversalGroup { PriceFrom = 20, PriceTo = 30 } }, Array.ConvertAll(saved, s => (PriceIntervals)s), savedOnBranch));
             Assert.False(OverallValidation.ValidateIfSaveIsPossible(new[] { new UniversalGroup { PriceFrom = 0, PriceTo = 50 } }, Array.ConvertAll(saved, s => (PriceIntervals)s), savedOnBranch));
             Assert.False(OverallValidation.ValidateIfSaveIsPossible(new UniversalGroup[0], saved, savedOnBranch));
+
+            // Of two intervals from the same price, the wider one encloses the first and is not offered.
+            var offered = new CollectionModification().GenerateDataForAddToBranchVM(new List<int>(), new[] { new PriceIntervals { ID = 1, PriceFrom = 10, PriceTO = 20 }, new PriceIntervals { ID = 2, PriceFrom = 10, PriceTO = 50 } }, BranchType.PriceIntervals);
+            Assert.Equal(1, Assert.Single(offered).ID);
         }
 
         [Fact]

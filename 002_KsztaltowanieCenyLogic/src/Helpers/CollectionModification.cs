@@ -93,7 +93,8 @@ namespace KsztaltowanieCeny.Logic.Helpers
                 var sourceElement = priceIntervals.First(w => w.ID == element.ID);
                 if (!priceIntervals.Where(w => result.Any(o => o.ID == w.ID)).Any(a => a != null
                                                                                    && ((sourceElement.PriceFrom > a.PriceFrom && sourceElement.PriceFrom < a.PriceTO) ||
-                                                                                      (sourceElement.PriceTO > a.PriceFrom && sourceElement.PriceTO <= a.PriceTO))
+                                                                                      (sourceElement.PriceTO > a.PriceFrom && sourceElement.PriceTO <= a.PriceTO) ||
+                                                                                      (sourceElement.PriceFrom <= a.PriceFrom && sourceElement.PriceTO >= a.PriceTO))
                    ))
                 {
                     result.Add(element);
@@ -135,7 +136,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
             }
 
             var result = new List<ArticleDTO>();
-            for (int i = notAssignedArticles.Count - 1; i >= 0; i--)
+            for (int i = 0; i < notAssignedArticles.Count; i++)
             {
                 if (notAssignedArticles[i].Id != -1)
                 {

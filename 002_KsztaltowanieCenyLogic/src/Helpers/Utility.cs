@@ -211,7 +211,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
                         dgRot = ModifyIfPriceInterval(cb, dgRot);
 
-                        RemoveArticle(dgRot, ag.ID);
+                        RemoveArticle(dgRot, ag.ArticleID);
 
                         break;
                     default:
@@ -309,8 +309,9 @@ namespace KsztaltowanieCeny.Logic.Helpers
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _exceptionHandler.SaveExceptionInDB("CountChildren", "Funkcja licząca artykuły gałęzi", ex);
             }
         }
 
@@ -459,6 +460,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
             foreach (PriceIntervals item in _treeBranches.PriceIntervals)
             {
+                groupName = string.Empty;
                 //Set article group parent object
                 if (item.DiscoutGroup > 0 && item.SubGroup >= 0 && item.Rotation > 0)
                 {

@@ -84,9 +84,8 @@ namespace KsztaltowanieCeny.Logic.Service
             if (pDefault < 0)
                 d.Add("DefaultValue", "Wartość domyślna nie może być mniejsza od 0");
 
-            // The maximum is exclusive: with the default 1000, a value of 1000 is rejected
-            // although the message says "greater than".
-            if (pDefault >= MaxDefaultValue)
+            // The maximum itself is allowed: only a greater value is rejected.
+            if (pDefault > MaxDefaultValue)
                 d.Add("DefaultValue", string.Format("Domyślna wartość nie moze być większa od {0}", MaxDefaultValue));
 
             return d;
@@ -139,7 +138,7 @@ namespace KsztaltowanieCeny.Logic.Service
             if (pDefault < 0)
                 d.Add("defaultValue", "Wartość domyślna nie może być mniejsza od 0");
 
-            if (pDefault >= MaxDefaultValue)
+            if (pDefault > MaxDefaultValue)
                 d.Add("defaultValue", string.Format("Domyślna wartość nie moze być większa od {0}", MaxDefaultValue));
 
             return d;

@@ -69,15 +69,15 @@ namespace KsztaltowanieCeny.Logic.Validation
         }
 
         /// <summary>
-        /// Returns null when rawObjects is not a PriceIntervals array, for example an object[] that
-        /// holds intervals; the caller then dereferences it.
+        /// The price intervals among rawObjects that are saved on the branch, whether rawObjects is
+        /// a PriceIntervals array or an object[] that holds intervals.
         /// </summary>
         private static IEnumerable<PriceIntervals> TransformToPI(
             object[] rawObjects, List<int> alreadySavedOnBranch)
         {
-            if (rawObjects as PriceIntervals[] != null)
+            if (rawObjects != null)
             {
-                var tmp = (rawObjects as PriceIntervals[])
+                var tmp = rawObjects.OfType<PriceIntervals>()
                    .Where(w => alreadySavedOnBranch.Contains(w.ID));
                 if (tmp != null)
                     return tmp.OrderBy(o => o.PriceFrom).Select(x => x);
