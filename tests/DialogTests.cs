@@ -51,6 +51,8 @@ namespace KsztaltowanieCeny.Tests
                 {
                     var list = new FmZarzadzanieGrupamiViewModel(gmd);
                     list.AddNewGroupCommand.Execute(null);
+                    list.SearchFilter = "fil";
+                    Assert.Equal("Filtry", Assert.Single(list.UniversalGroup).Name);
                     list.SearchFilter = "aku";
                     Assert.Single(list.UniversalGroup).IsChecked = true;
                     name = "Akumulatory 12V";
@@ -71,17 +73,26 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void SubGroupsAreAddedEditedAndDeleted()
         {
-            var name = "Tarcze";
+            var name = "Klocki";
+            var value = "28";
             _windows.Window = o =>
             {
                 if (o is GroupHandler gh)
-                    SaveGroupForm(gh, name, "20");
+                    SaveGroupForm(gh, name, value);
                 if (o is GroupManagementDictionary gmd)
                 {
                     var list = new FmZarzadzanieGrupamiViewModel(gmd);
                     list.AddNewGroupCommand.Execute(null);
+                    name = "Tarcze";
+                    value = "20";
+                    list.AddNewGroupCommand.Execute(null);
+                    list.UniversalGroup.Single(s => s.Name == "Tarcze").IsChecked = true;
+                    name = "Klocki";
+                    value = "28";
+                    list.EditGroupCommand.Execute(null);
                     list.UniversalGroup.Single(s => s.Name == "Tarcze").IsChecked = true;
                     name = "Tarcze przednie";
+                    value = "20";
                     list.EditGroupCommand.Execute(null);
                     Assert.Equal(new[] { "Klocki", "Tarcze przednie" }, list.UniversalGroup.Select(s => s.Name));
                     list.UniversalGroup.Single(s => s.Name == "Klocki").IsChecked = true;
@@ -93,6 +104,9 @@ namespace KsztaltowanieCeny.Tests
             new FmKsztaltowanieCenyViewModel(_windows).OpenSubGroupsCommand.Execute(null);
 
             Assert.Equal("Tarcze przednie", Assert.Single(new SubGroupLogicService().GetAllPositions()).Name);
+            // A copy of an existing subgroup is refused and its form stays open.
+            Assert.Equal(new[] { "Nie można dodać takiej rotacji", "Pozycja została utworzona pomyślnie", "Edycja nie powiodła się.", "Pozycja została pomyślnie zmodyfikowana", "Pozycja została pomyślnie usunieta" }, Messages);
+            Assert.Equal(2, _windows.Closed);
         }
 
         [Fact]
@@ -106,6 +120,10 @@ namespace KsztaltowanieCeny.Tests
                 // Add and edit hand their form a new WindowManager, which needs WPF; the form is
                 // created here with the handler those commands build.
                 var add = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Adding }) { CloseAction = () => closed++ };
+                add.Name = "Szybka";
+                add.DefaultValue = "15";
+                add.AddOrEditRotationsCommand.Execute(null);
+                Assert.Equal(0, closed);
                 add.Name = "Wolna";
                 add.DefaultValue = "5";
                 add.AddOrEditRotationsCommand.Execute(null);
@@ -123,7 +141,7 @@ namespace KsztaltowanieCeny.Tests
 
             new FmKsztaltowanieCenyViewModel(_windows).OpenRotationsCommand.Execute(null);
 
-            Assert.Equal(new[] { "Pozycja została utworzona pomyślnie", "Pozycja została pomyślnie zmodyfikowana" }, Messages);
+            Assert.Equal(new[] { "Nie można dodać takiej rotacji", "Pozycja została utworzona pomyślnie", "Pozycja została pomyślnie zmodyfikowana" }, Messages);
             Assert.Equal(2, closed);
         }
 
@@ -150,7 +168,9 @@ namespace KsztaltowanieCeny.Tests
                     list.AddNewPriceIntervalCommand.Execute(null);
                     to = "100";
                     list.AddNewPriceIntervalCommand.Execute(null);
-                    list.SearchFilter = "100";
+                    list.SearchFilter = "do 5";
+                    Assert.Equal(0m, Assert.Single(list.PriceIntervals).PriceFrom);
+                    list.SearchFilter = "do 10";
                     var found = Assert.Single(list.PriceIntervals);
                     Assert.Equal(50m, found.PriceFrom);
                     found.IsCheckedInMenu = true;
@@ -245,13 +265,19 @@ namespace KsztaltowanieCeny.Tests
                 // itself runs as the confirmed button runs it for each ticked branch.
                 var target = copy.WholeTree.Children.Single(s => s.Name == "Hamulce");
                 typeof(FmKopiujCenyViewModel).GetMethod("SaveNewPriceIntervals", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(copy, new object[] { target });
+                var rotation = target.Children.OfType<SubGroup>().Single().Children.OfType<Rotation>().Single();
+                typeof(FmKopiujCenyViewModel).GetMethod("SaveNewPriceIntervals", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(copy, new object[] { rotation });
                 copy.GenerateTreeBranches();
                 Assert.Equal(40m, copy.WholeTree.Children.Single(s => s.Name == "Hamulce").Children.OfType<PriceIntervals>().Single().DefaultValue);
             };
+            new SubGroupLogicService().CreateNew(new SubGroup { Name = "Klocki", DefaultValue = 28, SubGroupParent = 2 });
+            new RotationLogicService().CreateNew(new Rotation { Name = "Szybka", DefaultValue = 15, GroupID = 5 });
 
             MainWindowWithSelected("Filtry").CopyPriceIntervalsCommand.Execute(null);
 
-            Assert.Equal(new[] { 1, 2 }, new PriceIntervalsLogicService().GetAllPositions().Select(s => s.DiscoutGroup).OrderBy(s => s));
+            Assert.Equal(new[] { 1, 2 }, new PriceIntervalsLogicService().GetAllPositions().Take(2).Select(s => s.DiscoutGroup).OrderBy(s => s));
+            var onRotation = new PriceIntervalsLogicService().GetAllPositions().Last();
+            Assert.Equal(new[] { 2, 5, 2 }, new[] { onRotation.DiscoutGroup, onRotation.SubGroup, onRotation.Rotation });
         }
 
         [Fact]
@@ -328,6 +354,8 @@ namespace KsztaltowanieCeny.Tests
             Assert.Equal(2, details.ActualHistory.Count);
             details.SearchFilter = "powietrza";
             Assert.Equal(110m, Assert.Single(details.ActualHistory).NewValue);
+            details.SearchFilter = "filtr ole";
+            Assert.Equal(30m, Assert.Single(details.ActualHistory).NewValue);
             details.SearchFilter = "";
             Assert.Equal(2, details.ActualHistory.Count);
         }
@@ -335,21 +363,47 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void MarkupAndMarginFollowEachOther()
         {
+            var heard = new List<string>();
             var group = new FmDodajEdytujGrupyViewModel(new GroupHandler { WindowManager = _windows, Mode = Mode.Editing, BranchType = BranchType.DiscountGroup, Group = new DiscountGroup { ID = 1, Name = "Felgi", DefaultValue = 18 } });
-            ((INotifyPropertyChanged)group).PropertyChanged += (sender, e) => { };
             group.ProfitMargin = "20";
             Assert.Equal("25", group.DefaultValue);
+            // WPF listens through the interface, and hears what the base class raises as well.
+            ((INotifyPropertyChanged)group).PropertyChanged += (sender, e) => heard.Add(e.PropertyName);
+            group.Name = "Felgi aluminiowe";
+            Assert.Contains("Name", heard);
 
             var form = new FmDodajEdytujRotacjeViewModel(new RotationHandler { WindowManager = _windows, Mode = Mode.Editing, SingleRotation = new Rotation { Name = "Szybka", DefaultValue = 25 } });
             Assert.Equal("20", form.ProfitMargin);
 
-            ((INotifyPropertyChanged)form).PropertyChanged += (sender, e) => { };
+            ((INotifyPropertyChanged)form).PropertyChanged += (sender, e) => heard.Add(e.PropertyName);
             form.ProfitMargin = "50";
             Assert.Equal("100", form.DefaultValue);
+            form.Name = "Wolna";
+            Assert.Equal(new[] { "Item", "Name" }, heard.Skip(heard.Count - 2));
             form.DefaultValue = "x";
             Assert.Equal("", form.ProfitMargin);
             Assert.NotEmpty(form["DefaultValue"]);
             Assert.False(form.AddOrEditRotationsCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void PriceIntervalFormRefusesRangesOverAnother()
+        {
+            var heard = new List<string>();
+            var form = new FmDodajEdytujPrzedzialCenowyViewModel(new PriceIntervalsHandler { Mode = Mode.Adding, PriceInterval = new PriceIntervals(), AllPriceInterval = new[] { new PriceIntervals { ID = 1, PriceFrom = 10, PriceTO = 50 } } });
+            ((INotifyPropertyChanged)form).PropertyChanged += (sender, e) => heard.Add(e.PropertyName);
+            form.DefaultValue = "40";
+
+            foreach (var range in new[] { new[] { "0", "60" }, new[] { "20", "50" } })
+            {
+                form.PriceFrom = range[0];
+                form.PriceTo = range[1];
+                Assert.NotEmpty(form["Cena"]);
+            }
+            form.PriceFrom = "50";
+            form.PriceTo = "80";
+            Assert.Empty(form["Cena"]);
+            Assert.Contains("PriceFrom", heard);
         }
 
         [Fact]

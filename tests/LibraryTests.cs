@@ -82,6 +82,23 @@ namespace KsztaltowanieCeny.Tests
         }
 
         [Fact]
+        public void TreeBuilderRemovesArticlesByTheirArticleId()
+        {
+            var builder = new TreeBuilder(new BranchHandler().GetBranches());
+            builder.CreateTree();
+            var group = builder.TreeNode.Children.Single(s => s.ID == 1);
+            // An article node whose id is not its article's, after a node that holds no article.
+            group.AddChild(new ArticleGroup { ID = 7, ArticleID = 2 });
+            group.AddChild(new General());
+
+            Assert.Equal(2, Assert.Single(builder.RemoveOldPositionsBeforeTheyWillBeAddAgain(builder.TreeNode, new[] { new ArticleGroup { ArticleID = 2 } })).ArticleID);
+            Assert.DoesNotContain(group.Children, c => c is ArticleGroup);
+            group.AddChild(new ArticleGroup { ID = 7, ArticleID = 2 });
+            Assert.True(System.Threading.Tasks.Task.Run(() => builder.RemoveArticlesFromUnknownBranch(new[] { new ArticleDTO { Id = 2 } }, builder.TreeNode)).Wait(5000));
+            Assert.DoesNotContain(group.Children, c => c is ArticleGroup);
+        }
+
+        [Fact]
         public void PricesAreRecalculatedFromTheIntervalTheBasePriceFalls()
         {
             var source = new[]

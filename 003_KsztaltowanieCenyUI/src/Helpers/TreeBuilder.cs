@@ -178,7 +178,7 @@ namespace KsztaltowanieCeny.UI.Helpers
                         // Removes the first child with that ArticleID. If an article appears twice
                         // under one node, each pass removes one copy and adds the article to the
                         // result again.
-                        treeNode.RemoveChild(treeNode.Children.FirstOrDefault(w => (w as ArticleGroup).ArticleID == article.ArticleID));
+                        treeNode.RemoveChild(treeNode.Children.FirstOrDefault(w => (w as ArticleGroup)?.ArticleID == article.ArticleID));
                         removedPositions.Add(article);
                     }
                 }
@@ -201,10 +201,10 @@ namespace KsztaltowanieCeny.UI.Helpers
 
                 foreach (var art in obj.Where(w => articlesLeft.Any(a => a.Id == w.Id)))
                 {
-                    // Matches on ID here, while GetBranchBasedOnArticleID matches on ArticleID.
-                    // SingleOrDefault throws if two children share the ID.
+                    // Matches on ArticleID, as GetBranchBasedOnArticleID does. SingleOrDefault
+                    // throws if two children share the ArticleID.
                     var articleToRemove = branch.Children.SingleOrDefault(a => a != null
-                        && a.GetType() == typeof(ArticleGroup) && a.ID == art.Id);
+                        && a.GetType() == typeof(ArticleGroup) && (a as ArticleGroup).ArticleID == art.Id);
 
                     if (articleToRemove != null)
                     {

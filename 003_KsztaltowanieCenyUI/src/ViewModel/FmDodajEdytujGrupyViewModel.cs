@@ -286,7 +286,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         AddNewDiscountGroup();
                         break;
                     case BranchType.SubGroup:
-                        AddNewSubGroup();
+                        if (!AddNewSubGroup()) return;
                         break;
                 }
 
@@ -294,14 +294,15 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 CloseAction();
             }
 
-            private void AddNewSubGroup()
+            private bool AddNewSubGroup()
             {
                 // A subgroup counts as a duplicate when an existing parent position has the same
-                // name (ordinal, case-sensitive) and the same value.
+                // name (ordinal, case-sensitive) and the same value; it is not saved, and the
+                // window stays open.
                 if (_parentSubGroup.Where(w => w.Name == Name && w.DefaultValue == Convert.ToDecimal(DefaultValue)).Any())
                 {
                     _communicat.ShowError("Nie można dodać takiej rotacji");
-                    return;
+                    return false;
                 }
 
                 var group = new SubGroup()
@@ -318,6 +319,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 }
 
                 _subGroupService.CreateNew(group);
+                return true;
             }
 
             private void AddNewDiscountGroup()
@@ -347,7 +349,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         EditDiscoutGroup();
                         break;
                     case BranchType.SubGroup:
-                        EditSubGroup();
+                        if (!EditSubGroup()) return;
                         break;
                 }
 
@@ -370,14 +372,14 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
             }
 
-            private void EditSubGroup()
+            private bool EditSubGroup()
             {
                 // Same duplicate rule as when adding: an edit is refused if the name and value
                 // both match an existing parent position.
                 if (_parentSubGroup.Where(w => w.Name == Name && w.DefaultValue == Convert.ToDecimal(DefaultValue)).Any())
                 {
                     _communicat.ShowError("Edycja nie powiodła się.");
-                    return;
+                    return false;
                 }
 
 
@@ -389,7 +391,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     SubGroupParent = SubGroup.SubGroupParent
                 };
                 _subGroupService.EditPosition(group);
-
+                return true;
             }
 
             private void InitializeNames(object group)
@@ -428,8 +430,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 else if (_selectedMode == Mode.Editing)
                 {
                     Title = "Edytuj podgrupę rabatową " + SubGroup.Name;
-                    // Setting the margin also recomputes DefaultValue from the rounded margin, so
-                    // the displayed markup can shift in its last decimal place.
+                    // The DefaultValue setter above has already filled the margin with this value.
                     ProfitMargin = CalculateProfitMargin();
                 }
             }
@@ -455,23 +456,24 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
         }
             
-            public event PropertyChangedEventHandler PropertyChanged;
+            /// <summary>
+            /// The base class's event, so a view listening here also hears RaisePropertyChanged.
+            /// </summary>
+            public event PropertyChangedEventHandler PropertyChanged
+            {
+                add => base.PropertyChanged += value;
+                remove => base.PropertyChanged -= value;
+            }
             private void OnPropertyRaised(string propertyname, bool property)
             {
-                var handler = PropertyChanged;
-                // The counterpart is recomputed only while this event has a subscriber. With no
-                // handler, neither the recomputation nor the notification happens.
-                if (handler != null)
-                {
-                    // Writes the counterpart's backing field directly, so its setter never runs
-                    // and the two values cannot keep updating each other.
-                    if (propertyname == "DefaultValue" && property)
-                        _profitMargin = CalculateProfitMargin();
-                    else if (propertyname == "ProfitMargin" && property)
-                        _defaultValue = CalculateMarkUp();
+                // Writes the counterpart's backing field directly, so its setter never runs
+                // and the two values cannot keep updating each other.
+                if (propertyname == "DefaultValue" && property)
+                    _profitMargin = CalculateProfitMargin();
+                else if (propertyname == "ProfitMargin" && property)
+                    _defaultValue = CalculateMarkUp();
 
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyname));
-                }
+                RaisePropertyChanged(propertyname);
             }
 
             private string CalculateProfitMargin()

@@ -331,9 +331,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     PriceFrom = Convert.ToString(priceInterval.PriceInterval.PriceFrom);
                     PriceTo = Convert.ToString(priceInterval.PriceInterval.PriceTO);
                     DefaultValue = Convert.ToString(priceInterval.PriceInterval.DefaultValue);
-                    // Set explicitly because OnPropertyRaised does nothing while no one is
-                    // subscribed, as inside the constructor, so the DefaultValue setter above did
-                    // not fill the margin.
+                    // The DefaultValue setter above has already filled the margin with this value.
                     ProfitMargin = CalculateProfitMargin();
                     break;
             }
@@ -379,8 +377,8 @@ namespace KsztaltowanieCeny.UI.ViewModel
         /// <summary>
         /// Returns true when the range is acceptable. The edited range is skipped by ID, and
         /// unparsable bounds count as 0. Ranges may touch at an endpoint: with 0–50 and 50–120
-        /// stored, 120–200 passes, while 100–200 (start inside 50–120) and 30–40 (end inside 0–50)
-        /// fail.
+        /// stored, 120–200 passes, while 100–200 (start inside 50–120), 30–40 (end inside 0–50)
+        /// and 0–60 (holding 0–50) fail.
         /// </summary>
         private bool ErrorWithPrice(string PriceFrom, string priceTo, int editedPriceIntervalsId)
         {
@@ -392,9 +390,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 {
                     if (cenaOd >= cenaDo)
                         return false;
-                    if (pi.PriceFrom < cenaOd && pi.PriceTO > cenaOd && pi.PriceTO < cenaDo)
+                    if (pi.PriceFrom < cenaOd && pi.PriceTO > cenaOd && pi.PriceTO <= cenaDo)
                         return false;
                     if (cenaDo > pi.PriceFrom && cenaDo < pi.PriceTO)
+                        return false;
+                    if (cenaOd <= pi.PriceFrom && cenaDo >= pi.PriceTO)
                         return false;
                 }
             }
@@ -403,32 +403,33 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
 
         /// <summary>
-        /// Declared here, this event hides the one ViewModelBase raises, so RaisePropertyChanged
-        /// and OnPropertyRaised notify through different events.
+        /// Declared here, this event is the one ViewModelBase raises, so RaisePropertyChanged
+        /// and OnPropertyRaised notify through the same event.
         /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add => base.PropertyChanged += value;
+            remove => base.PropertyChanged -= value;
+        }
 
         /// <summary>
         /// property true means propertyname was just edited and the other value is recomputed;
-        /// false only notifies. With no subscriber nothing happens, including the recompute.
+        /// false only notifies.
         /// </summary>
         private void OnPropertyRaised(string propertyname, bool property)
         {
-            if (PropertyChanged != null)
+            if (propertyname == "DefaultValue" && property != false)
             {
-                if (propertyname == "DefaultValue" && property != false)
-                {
-                        _profitMargin = CalculateProfitMargin();
-                }
-                else if (propertyname == "ProfitMargin")
-                {
-                    if (property)
-                    {
-                        _defaultValue = CalculateMarkUp();
-                    }
-                }
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyname));
+                    _profitMargin = CalculateProfitMargin();
             }
+            else if (propertyname == "ProfitMargin")
+            {
+                if (property)
+                {
+                    _defaultValue = CalculateMarkUp();
+                }
+            }
+            RaisePropertyChanged(propertyname);
         }
 
         /// <summary>

@@ -184,6 +184,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         public FmDodajEdytujRotacjeViewModel(RotationHandler rotation)
         {
             _communication = new OnScreenCommunication(rotation.WindowManager);
+            _exceptionService = new UIExceptionHandler();
             AddOrEditRotationsCommand = new RelayCommand<object>(OnAddOrEditRotationsCommand, obj => NoErrors);
             AbortCommand = new RelayCommand(Close);
             _rotationLogicService = new RotationLogicService();
@@ -217,9 +218,9 @@ namespace KsztaltowanieCeny.UI.ViewModel
             }
             finally
             {
-                // Closes the dialog in every case: after a save, after a rejected duplicate and
-                // after an exception.
-                CloseAction.Invoke();
+                // Closes the dialog only after a save, which sets CloseButton; a rejected
+                // duplicate or an exception leaves the input there to be corrected.
+                if (CloseButton == "Zamknij") CloseAction.Invoke();
             }
         }
 
@@ -253,8 +254,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             Name = _rotation.Name;
             DefaultValue = _rotation.DefaultValue.ToString();
-            // Set explicitly because OnPropertyRaised does nothing before the view subscribes, so
-            // the DefaultValue setter did not fill it.
+            // The DefaultValue setter above has already filled it with this value.
             ProfitMargin = CalculateProfitMargin();
         }
 
@@ -322,30 +322,33 @@ namespace KsztaltowanieCeny.UI.ViewModel
 #pragma warning restore 168, 219
 
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// The one on ViewModelBase, so a view listening here also hears RaisePropertyChanged.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add => base.PropertyChanged += value;
+            remove => base.PropertyChanged -= value;
+        }
 
         /// <summary>
         /// true means propertyname was edited and the other value is recomputed; false only
-        /// notifies. Nothing happens while no one subscribes to this class's PropertyChanged, which
-        /// hides the one on ViewModelBase.
+        /// notifies.
         /// </summary>
         private void OnPropertyRaised(string propertyname, bool property)
         {
-            if (PropertyChanged != null)
+            if (propertyname == "DefaultValue" && property != false)
             {
-                if (propertyname == "DefaultValue" && property != false)
-                {
-                        _profitMargin = CalculateProfitMargin();
-                }
-                else if (propertyname == "ProfitMargin")
-                {
-                    if (property)
-                    {
-                        _defaultValue = CalculateMarkUp();
-                    }
-                }
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyname));
+                    _profitMargin = CalculateProfitMargin();
             }
+            else if (propertyname == "ProfitMargin")
+            {
+                if (property)
+                {
+                    _defaultValue = CalculateMarkUp();
+                }
+            }
+            RaisePropertyChanged(propertyname);
         }
 
         /// <summary>

@@ -296,12 +296,12 @@ namespace KsztaltowanieCeny.UI.ViewModel
             });
         }
         /// <summary>
-        /// Rebuilds every row from GridData, which must not be null here, and rewrites the cache.
+        /// Rebuilds every row from GridData, none when it is null, and rewrites the cache.
         /// </summary>
         private void InitializeDataInDataGrid(SalePrice sp)
         {
             TreeArticles.Clear();
-            foreach (var towar in GridData)
+            foreach (var towar in GridData ?? new System.Collections.Generic.List<PriceDTO>())
             {
                 PriceGeneratorDictionary p = new PriceGeneratorDictionary()
                 {

@@ -278,8 +278,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 return;
             }
             var setTreeFilters = new Logic.Helpers.SetFiltersOnUI(_branchService);
-            // The filter is applied to the tree currently shown, so a second search narrows the
-            // result of the first until the text is emptied.
+            // SetFilters reads the branches afresh, so each search starts from the whole tree.
             var v = setTreeFilters.SetFilters(s, WholeTree);
             CreateNewTree(v);
         }

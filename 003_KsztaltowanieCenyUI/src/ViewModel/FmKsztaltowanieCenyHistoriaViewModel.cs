@@ -220,24 +220,30 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private void LoadHistory()
         {
             // The indicator is shown before validation, so it also appears briefly when the range
-            // is rejected. It is closed at the end of the method on both paths.
+            // is rejected. It is closed at the end of the method on every path.
             var loadIndicator = new FmProgressMaly(1);
             loadIndicator.Pokaz();
-            // The history is reloaded only for a valid range. Otherwise ActualHistory keeps its
-            // previous rows, and FillChangesIDForUI below rebuilds the ID list from those rows.
-            // Only the date part is sent, so picking 10:30 to 09:00 on one day still queries that
-            // whole day.
-            if (DateFrom > DateTime.MinValue && _validation.IsDateOk(DateFrom, DateTo))
+            try
             {
-                  ActualHistory = new ObservableCollection<HistorySimple>(_hisService.GetAllPositionsSimpleView(new HistoryFilters()
-                  {
-                      DateFrom = DateFrom.Date, 
-                      DateTo = DateTo.Date
-                  }));
-            }
+                // The history is reloaded only for a valid range. Otherwise ActualHistory keeps its
+                // previous rows, and FillChangesIDForUI below rebuilds the ID list from those rows.
+                // Only the date part is sent, so picking 10:30 to 09:00 on one day still queries that
+                // whole day.
+                if (DateFrom > DateTime.MinValue && _validation.IsDateOk(DateFrom, DateTo))
+                {
+                      ActualHistory = new ObservableCollection<HistorySimple>(_hisService.GetAllPositionsSimpleView(new HistoryFilters()
+                      {
+                          DateFrom = DateFrom.Date, 
+                          DateTo = DateTo.Date
+                      }));
+                }
 
-            FillChangesIDForUI();
-            loadIndicator.Zamknij();
+                FillChangesIDForUI();
+            }
+            finally
+            {
+                loadIndicator.Zamknij();
+            }
         }
 
         /// <summary>
@@ -321,20 +327,25 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 var waitInd = new FmProgressMaly(0);
                 waitInd.Pokaz();
-                // The history service records the rollback against UserID before the price service
-                // reverts the prices. Both calls receive the same ID set.
-                _hisService.RevertChanges(changesIDs, UserID);
-                _priceService.ReverPriceChange(changesIDs);
-                waitInd.Zamknij();
+                try
+                {
+                    // The history service records the rollback against UserID before the price
+                    // service reverts the prices. Both calls receive the same ID set.
+                    _hisService.RevertChanges(changesIDs, UserID);
+                    _priceService.ReverPriceChange(changesIDs);
+                }
+                finally
+                {
+                    waitInd.Zamknij();
+                }
             }
         }
 
         private void FillChangesIDForUI()
         {
-            // When no history is loaded, or it is empty, ChangesList keeps its previous contents
-            // rather than being cleared. Each ChangeID appears once, even if several rows share
-            // it.
-            if (ActualHistory != null && ActualHistory.Any())
+            // When no history is loaded, ChangesList keeps its previous contents; an empty history
+            // empties it. Each ChangeID appears once, even if several rows share it.
+            if (ActualHistory != null)
             {
                 ChangesList = new ObservableCollection<string>(ActualHistory.Select(s => s.ChangeID).Distinct());
             }

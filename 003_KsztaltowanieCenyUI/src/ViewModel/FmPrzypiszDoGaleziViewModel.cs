@@ -585,9 +585,12 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 if (selectedPriceInterval != null)
                 {
                     selectedPriceInterval.Rotation = Rot.ID;
-                    // The discount group is copied from the rotation's parent, so Rot.Parent must
-                    // be set before this window is used with a rotation parent.
-                    selectedPriceInterval.DiscoutGroup = Rot.Parent.ID;
+                    // The discount group is copied from the rotation's parent, or from the parent
+                    // of its subgroup, so Rot.Parent must be set before this window is used with a
+                    // rotation parent.
+                    var subGroup = Rot.Parent as SubGroup;
+                    selectedPriceInterval.SubGroup = subGroup?.ID ?? 0;
+                    selectedPriceInterval.DiscoutGroup = subGroup?.SubGroupParent ?? Rot.Parent.ID;
                     _PIservice.CreateNew(selectedPriceInterval);
                 }
 

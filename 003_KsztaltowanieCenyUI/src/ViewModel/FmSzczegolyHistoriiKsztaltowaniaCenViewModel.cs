@@ -240,20 +240,16 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
         private void SearchValue(string searchFilter)
         {
-            // A longer filter only narrows the current list, so filtering the already filtered
-            // items is enough. A shorter one must reload the full batch first, or items dropped
-            // earlier would stay hidden. For example, going from "ABC" to "AB" reloads, then
-            // filters by "AB". Reloading builds new items, so selections made before are lost.
-            if (searchFilter.Length < OldValue.Length)
+            // A filter that extends the previous one only narrows the current list, so filtering
+            // the already filtered items is enough. Any other must reload the full batch first, or
+            // items dropped earlier would stay hidden. For example, going from "ABC" to "AB" or
+            // "ABD" reloads, then filters. Reloading builds new items, so selections made before
+            // are lost.
+            if (!searchFilter.StartsWith(OldValue, StringComparison.Ordinal))
             {
                 ReloadMainTreeData();
             }
-            else
-            {
-                // OldValue only grows here. After deleting characters it keeps the longer text, so
-                // later edits below that length reload again.
-                OldValue = searchFilter;
-            }
+            OldValue = searchFilter;
 
             if (string.IsNullOrEmpty(searchFilter))
             {

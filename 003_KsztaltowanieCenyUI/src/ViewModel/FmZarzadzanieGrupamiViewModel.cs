@@ -437,21 +437,19 @@ namespace KsztaltowanieCeny.UI.ViewModel
         }
 
         /// <summary>
-        /// Filtering always narrows the current UniversalGroup, so a shorter filter than OldValue
-        /// (a deleted character) first reloads the full list and then filters again. For example,
-        /// going from "abc" to "ab" reloads everything and then keeps names containing "AB".
+        /// Filtering always narrows the current UniversalGroup, so a filter that does not extend
+        /// OldValue first reloads the full list and then filters again. For example, going from
+        /// "abc" to "ab" reloads everything and then keeps names containing "AB".
         /// </summary>
         private void SearchValue(string searchFilter)
         {
-            // OldValue is only updated when the filter grows or stays the same length. After a
-            // reload it keeps the longer text.
-            if (OldValue.Length > searchFilter.Length)
+            // OldValue is the filter the current list was narrowed by.
+            if (!searchFilter.StartsWith(OldValue, StringComparison.Ordinal))
                 ReloadMainTreeData();
-            else
-                OldValue = searchFilter;
+            OldValue = searchFilter;
 
-            // An empty filter resets OldValue and shows whatever list is current. It is the full
-            // list when the previous filter was longer.
+            // An empty filter resets OldValue and shows the full list, reloaded above unless the
+            // filter was empty already.
             if (string.IsNullOrEmpty(searchFilter))
             {
                 OldValue = string.Empty;

@@ -98,13 +98,15 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             // Each checked row opens its own edit window in turn, and the list is reloaded only
             // after all of them are handled.
+            var edited = PriceIntervals.Any(w => w.IsCheckedInMenu);
             foreach (PriceIntervals pi in PriceIntervals.Where(w => w.IsCheckedInMenu))
             {
                 var p = new PriceIntervalsHandler() { BranchType = _utility.SetBranch(pi), Mode = Mode.Editing, PriceInterval = pi, AllPriceInterval = PriceIntervals, OnScreenCommunication = new OnScreenCommunication(_windowManager) };
                 _windowManager.OpenWindowToAddOrEditPriceIntervals(p);
             }
             ReloadPositions();
-            // The confirmation is shown after the loop even when no row was checked.
+            // The confirmation is shown after the loop only when a row was checked.
+            if (!edited) return;
             var communication = new CommunicationBase { CommunicationType = CommunicationType.Information, Information = "Pozycja została pomyślnie edytowana" };
             _windowManager.OpenCommunicationWindow(communication);
         }
@@ -130,21 +132,18 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 ReloadPositions();
                 return;
             }
-            // OldValue tracks the longest text applied since the last reset; a shorter filter
-            // means characters were deleted and the list must be rebuilt from the services before
-            // filtering again.
-            if (OldValue.Length > searchFilter.Length)
+            // OldValue is the text the current list was narrowed by; a filter that does not extend
+            // it means characters were deleted or replaced and the list must be rebuilt from the
+            // services before filtering again.
+            if (!searchFilter.StartsWith(OldValue, System.StringComparison.Ordinal))
             {
                 ReloadPositions();
             }
-            else
-            {
-                OldValue = searchFilter;
-            }
-            // Filtering narrows the current list, so typing more characters only refines it; when
-            // the new text is shorter than the previous one the full list is reloaded first,
-            // because removed rows cannot be recovered from the narrowed collection. Matching is
-            // case-insensitive and results are ordered by Name.
+            OldValue = searchFilter;
+            // Filtering narrows the current list, so typing more characters only refines it; any
+            // other text reloads the full list first, because removed rows cannot be recovered
+            // from the narrowed collection. Matching is case-insensitive and results are ordered
+            // by Name.
             PriceIntervals = new ObservableCollection<PriceIntervals>(PriceIntervals.Where(w => w.Name.ToUpper().Contains(searchFilter.ToUpper())).OrderBy(o => o.Name));
         }
         private void ReloadPositions()
@@ -178,10 +177,9 @@ namespace KsztaltowanieCeny.UI.ViewModel
         }
         private static List<PriceIntervals> AddParentNameAndMiddleText(List<PriceIntervals> list)
         {
-            // The prefix check looks for a different text than the one being prepended, so a
-            // Parent name may gain the prefix again on each call if the same object is reached
-            // twice.
-            list.Where(w => w.Parent != null).ToList().ForEach(f => f.Parent.Name = !f.Parent.Name.StartsWith("  parent:  ") ? ("  " + "rodzic" + ": " + f.Parent.Name) : f.Parent.Name);
+            // The prefix check looks for the text being prepended, so a Parent name reached twice
+            // gains the prefix once.
+            list.Where(w => w.Parent != null).ToList().ForEach(f => f.Parent.Name = !f.Parent.Name.StartsWith("  rodzic: ") ? ("  " + "rodzic" + ": " + f.Parent.Name) : f.Parent.Name);
             var tmp = list.Where(w => w.Parent == null).ToList();
             // Entries without a Parent come first in their original order, followed by entries
             // with a Parent sorted by Name.

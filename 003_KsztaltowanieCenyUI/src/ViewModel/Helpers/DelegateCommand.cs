@@ -21,12 +21,13 @@ namespace KsztaltowanieCeny.UI.ViewModel.Helpers
         {
             this.addArticlesToSelectedBranch = addArticlesToSelectedBranch;
             this.onMouseRightButtonUpClick = onMouseRightButtonUpClick;
+            _executeAction = parameter => { addArticlesToSelectedBranch.Execute(parameter); onMouseRightButtonUpClick.Execute(parameter); };
         }
 
         public void Execute(object parameter)
         {
-            // Runs the action given to the single-argument constructor, passing the command
-            // parameter through.
+            // Runs the action given to the single-argument constructor, or the two commands in
+            // turn, passing the command parameter through.
             _executeAction.Invoke(parameter);
         }
 
