@@ -97,7 +97,7 @@ namespace KsztaltowanieCeny.Tests
         [Fact]
         public void StartWindowIsAPageOfTheCompiledResources()
         {
-            var start = XDocument.Load(Path.Combine(SourceFolder(), "../003_KsztaltowanieCenyUI/src/App.xaml")).Root.Attribute("StartupUri").Value;
+            var start = XDocument.Load(Path.Combine(SourceFolder(), "../KsztaltowanieCeny.UI/src/App.xaml")).Root.Attribute("StartupUri").Value;
             var resources = new ResourceReader(typeof(FmKsztaltowanieCenyViewModel).Assembly.GetManifestResourceStream("KsztaltowanieCeny.UI.g.resources"));
 
             Assert.Contains(Path.ChangeExtension(start, ".baml").ToLowerInvariant(), resources.Cast<DictionaryEntry>().Select(s => (string)s.Key));
