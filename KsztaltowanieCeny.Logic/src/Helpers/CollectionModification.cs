@@ -147,16 +147,16 @@ namespace KsztaltowanieCeny.Logic.Helpers
             return new ObservableCollection<ArticleDTO>(result);
         }
 
-        public List<int> AddPriceIntervalsToAlreadySavedCollection(PriceIntervals[] pi, object[] o)
+        public List<int> AddPriceIntervalsToAlreadySavedCollection(PriceIntervals[] pi, object[] rawObjects)
         {
             var result = new List<int>();
 
-            if (pi == null || o == null)
+            if (pi == null || rawObjects == null)
             {
                 return result;
             }
 
-            foreach (var item in pi.Where(w => !(o as PriceIntervals[]).Select(s => s.ID).Contains(w.ID)))
+            foreach (var item in pi.Where(w => !(rawObjects as PriceIntervals[]).Select(s => s.ID).Contains(w.ID)))
             {
                 result.Add(item.ID);
             }

@@ -18,14 +18,12 @@ namespace KsztaltowanieCeny.Logic.Helpers
     {
         public static string ReplaceAllSpecialCharacters(string text)
         {
-            var result = Regex.Replace(text, "[^0-9a-zA-Z]+", "_");
-
-            return result;
+            return Regex.Replace(text, "[^0-9a-zA-Z]+", "_");
         }
 
-        public static void AddItemParent(Rotation rot, GroupedTreeBranches _treeBranches)
+        public static void AddItemParent(Rotation rot, GroupedTreeBranches treeBranches)
         {
-            if (_treeBranches.DiscountGroup.Any(a => a.ID == rot.GroupID))
+            if (treeBranches.DiscountGroup.Any(a => a.ID == rot.GroupID))
             {
                 rot.Parent = new DiscountGroup()
                 {
@@ -33,7 +31,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
                 };
             }
 
-            if (_treeBranches.SubGroup.Any(a => a.ID == rot.GroupID))
+            if (treeBranches.SubGroup.Any(a => a.ID == rot.GroupID))
             {
                 rot.Parent = new SubGroup()
                 {

@@ -27,7 +27,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
                 return salePrice;
             }
             
-            return Math.Round((((percent + 100) * basePrice) / 100), 2, MidpointRounding.AwayFromZero); ;
+            return Math.Round((((percent + 100) * basePrice) / 100), 2, MidpointRounding.AwayFromZero);
         }
 
         static object lockMe = new object();

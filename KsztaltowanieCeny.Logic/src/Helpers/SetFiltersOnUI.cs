@@ -44,24 +44,24 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
             Task<List<DiscountGroup>> dg = FindPosition<DiscountGroup>(rawList.Result.DiscountGroup, w => w.Name.ToUpper().Contains(lookingFor.ToUpper()));
             Task<List<SubGroup>> sg = FindPosition<SubGroup>(rawList.Result.SubGroup, w => w.Name.ToUpper().Contains(lookingFor.ToUpper()));
-            Task<List<Rotation>> f = FindPosition<Rotation>(rawList.Result.Rotation, w => w.Name.ToUpper().Contains(lookingFor.ToUpper()));
+            Task<List<Rotation>> rot = FindPosition<Rotation>(rawList.Result.Rotation, w => w.Name.ToUpper().Contains(lookingFor.ToUpper()));
 
             // These loops run in parallel and add to shared lists, so every check-then-add stays
             // inside a lock to avoid duplicates and races.
             // A rotation pulls in its owning discount group or subgroup, chosen by the runtime
             // type of its parent.
-            f.Result.AsParallel().ForAll(item =>
+            rot.Result.AsParallel().ForAll(item =>
             {
                 if (item.Parent != null && item.Parent.GetType() == typeof(DiscountGroup))
                 {
-                    var addRot = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == item.GroupID);
-                    if (addRot != null)
+                    var addDg = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == item.GroupID);
+                    if (addDg != null)
                     {
                         lock (_blockRotation)
                         {
-                            if (!dg.Result.Any(a => a.ID == addRot.ID))
+                            if (!dg.Result.Any(a => a.ID == addDg.ID))
                             {
-                                dg.Result.Add(addRot);
+                                dg.Result.Add(addDg);
                             }
                         }
                     }
@@ -83,9 +83,9 @@ namespace KsztaltowanieCeny.Logic.Helpers
             });
 
             // A subgroup pulls in its discount group, after the rotation step added its subgroups.
-            sg.Result.AsParallel().ForAll(fa =>
+            sg.Result.AsParallel().ForAll(subGroup =>
             {
-                var addDg = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == fa.SubGroupParent);
+                var addDg = rawList.Result.DiscountGroup.FirstOrDefault(w => w.ID == subGroup.SubGroupParent);
                 if (addDg != null)
                 {
                     lock(_blockSubgroup)
@@ -100,8 +100,8 @@ namespace KsztaltowanieCeny.Logic.Helpers
 
             // This runs after the parallel steps so that it sees every discount group they added.
             sg.Result.AddRange(rawList.Result.SubGroup.Where(w => dg.Result.Any(a => a.ID == w.Parent.ID && !sg.Result.Any(aa => aa.ID == w.ID))));
-            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && dg.Result.Any(a => a.ID == w.Parent.ID) && !f.Result.Any(aa => aa.ID == w.ID)));
-            f.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && sg.Result.Any(a => a != null && a.ID == w.Parent.ID) && !f.Result.Any(aa => aa.ID == w.ID)));
+            rot.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && dg.Result.Any(a => a.ID == w.Parent.ID) && !rot.Result.Any(aa => aa.ID == w.ID)));
+            rot.Result.AddRange(rawList.Result.Rotation.Where(w => w.Parent != null && sg.Result.Any(a => a != null && a.ID == w.Parent.ID) && !rot.Result.Any(aa => aa.ID == w.ID)));
             
 
 
@@ -110,7 +110,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
             // for the filtered ones.
             rawList.Result.DiscountGroup = dg.Result;
             rawList.Result.SubGroup = sg.Result;
-            rawList.Result.Rotation = f.Result;
+            rawList.Result.Rotation = rot.Result;
 
             return rawList.Result;
         }

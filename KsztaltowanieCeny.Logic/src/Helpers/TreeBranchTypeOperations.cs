@@ -14,11 +14,11 @@ namespace KsztaltowanieCeny.Logic.Helpers
         /// </summary>
         public static PriceIntervals GetPriceIntervalFromRawObjectBasedOnUniversalGroup(object[] rawObject, UniversalGroup ug)
         {
-            var afs = rawObject as PriceIntervals[];
-            if(afs != null)
+            var priceIntervals = rawObject as PriceIntervals[];
+            if(priceIntervals != null)
             {
                 // If several intervals share the ID, the first one is returned.
-                return afs?.Where(w => w.ID == ug.ID).FirstOrDefault();
+                return priceIntervals?.Where(w => w.ID == ug.ID).FirstOrDefault();
             }
             else
             {

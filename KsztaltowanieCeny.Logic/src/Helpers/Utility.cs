@@ -228,41 +228,41 @@ namespace KsztaltowanieCeny.Logic.Helpers
         }
         /// <summary>Modifies if price interval.</summary>
         /// <param name="discountBranch">The discount branch.</param>
-        /// <param name="dgRot">         The dg rot.</param>
+        /// <param name="branch">        The branch.</param>
         /// <returns></returns>
-        private static ITreeNode ModifyIfPriceInterval(DiscountTreePositionDTO discountBranch, ITreeNode dgRot)
+        private static ITreeNode ModifyIfPriceInterval(DiscountTreePositionDTO discountBranch, ITreeNode branch)
         {
-            if (discountBranch == null || dgRot == null)
+            if (discountBranch == null || branch == null)
             {
-                return dgRot;
+                return branch;
             }
 
             if (discountBranch.PriceIntervals != 0)
             {
-                dgRot = dgRot.Children.Where(w => w.GetType() == typeof(PriceIntervals) && w.ID == discountBranch.PriceIntervals).First();
+                branch = branch.Children.Where(w => w.GetType() == typeof(PriceIntervals) && w.ID == discountBranch.PriceIntervals).First();
             }
-            return dgRot;
+            return branch;
         }
 
         /// <summary>Removes the article.</summary>
-        /// <param name="dgRot">The dg rot.</param>
-        /// <param name="id">   The identifier.</param>
-        private void RemoveArticle(ITreeNode dgRot, int id)
+        /// <param name="branch">The branch.</param>
+        /// <param name="id">    The identifier.</param>
+        private void RemoveArticle(ITreeNode branch, int id)
         {
-            if (dgRot == null)
+            if (branch == null)
             {
                 return;
             }
 
-            if (dgRot.Children
+            if (branch.Children
                 .Any(w => w != null && w.ID == id && w.GetType() == typeof(ArticleGroup)))
             {
-                dgRot.RemoveChild(dgRot.Children.Where(w => w.ID == id && w.GetType() == typeof(ArticleGroup)).First());
+                branch.RemoveChild(branch.Children.Where(w => w.ID == id && w.GetType() == typeof(ArticleGroup)).First());
             }
             else
             {
                 //In case of artilce was not assgined to a branch, but general branch
-                ITreeNode generalBranch = dgRot.Children.Where(f => f.GetType() == typeof(General)).First();
+                ITreeNode generalBranch = branch.Children.Where(f => f.GetType() == typeof(General)).First();
                 generalBranch.RemoveChild(generalBranch.Children.Where(w => w.ID == id && w.GetType() == typeof(ArticleGroup)).First());
             }
         }
@@ -365,10 +365,10 @@ namespace KsztaltowanieCeny.Logic.Helpers
         /// <summary>Adds the articles to selected branch.</summary>
         /// <param name="chosenBranch">  The chosen branch.</param>
         /// <param name="articlesChosen">Articles to assign on tree.</param>
-        /// <param name="dg">            The dg.</param>
-        private void AddArticlesToSelectedBranch(DiscountTreePositionDTO chosenBranch, List<ArticleGroup> articlesChosen, ITreeNode dg)
+        /// <param name="branch">        The branch.</param>
+        private void AddArticlesToSelectedBranch(DiscountTreePositionDTO chosenBranch, List<ArticleGroup> articlesChosen, ITreeNode branch)
         {
-            if (articlesChosen == null || !articlesChosen.Any() || dg == null)
+            if (articlesChosen == null || !articlesChosen.Any() || branch == null)
             {
                 return;
             }
@@ -377,9 +377,9 @@ namespace KsztaltowanieCeny.Logic.Helpers
             // branch's children change.
             foreach (var item in articlesChosen.OrderByDescending(o => o.Name).ToList())
             {
-                ArticleGroup articleToFind = CreateArticleGroup(chosenBranch, item);
+                ArticleGroup article = CreateArticleGroup(chosenBranch, item);
 
-                dg.AddChild(articleToFind);
+                branch.AddChild(article);
             }
         }
 
@@ -390,7 +390,7 @@ namespace KsztaltowanieCeny.Logic.Helpers
         /// </summary>
         public ArticleGroup CreateArticleGroup(DiscountTreePositionDTO chosenBranch, ArticleGroup item)
         {
-            ArticleGroup articleToFind = new ArticleGroup()
+            ArticleGroup article = new ArticleGroup()
             {
                 ArticleID = item.ArticleID,
                 DiscountGroup = chosenBranch.DiscountGroup,
@@ -401,12 +401,12 @@ namespace KsztaltowanieCeny.Logic.Helpers
                 ID = item.ArticleID
             };
             //Set article group parent object
-            articleToFind.Parent = new DiscountGroup()
+            article.Parent = new DiscountGroup()
             {
-                ID = articleToFind.DiscountGroup
+                ID = article.DiscountGroup
             };
 
-            return articleToFind;
+            return article;
         }
 
         /// <summary>Sets the branch.</summary>
@@ -442,54 +442,54 @@ namespace KsztaltowanieCeny.Logic.Helpers
             }
         }
         /// <summary>Generates the parent objects.</summary>
-        /// <param name="_treeBranches">The tree branches.</param>
-        public void GenerateParentObjects(GroupedTreeBranches _treeBranches)
+        /// <param name="treeBranches">The tree branches.</param>
+        public void GenerateParentObjects(GroupedTreeBranches treeBranches)
         {
             string groupName = string.Empty;
             // Parents built here are new objects holding only ID (and Name for bands), not
             // references to the tree's own nodes.
-            foreach (SubGroup sub in _treeBranches.SubGroup)
+            foreach (SubGroup sub in treeBranches.SubGroup)
             {
                 sub.Parent = new DiscountGroup() { ID = sub.SubGroupParent };
             }
 
-            foreach (Rotation rotation in _treeBranches.Rotation)
+            foreach (Rotation rotation in treeBranches.Rotation)
             {
-                Converters.AddItemParent(rotation, _treeBranches);
+                Converters.AddItemParent(rotation, treeBranches);
             }
 
-            foreach (PriceIntervals item in _treeBranches.PriceIntervals)
+            foreach (PriceIntervals item in treeBranches.PriceIntervals)
             {
                 groupName = string.Empty;
                 //Set article group parent object
                 if (item.DiscoutGroup > 0 && item.SubGroup >= 0 && item.Rotation > 0)
                 {
-                    Rotation sub = _treeBranches.Rotation.FirstOrDefault(f => f.ID == item.Rotation);
-                    if (sub != null)
+                    Rotation parent = treeBranches.Rotation.FirstOrDefault(f => f.ID == item.Rotation);
+                    if (parent != null)
                     {
-                        groupName = sub.Name;
+                        groupName = parent.Name;
                     }
 
                     item.Parent = new Rotation() { ID = item.Rotation, Name = groupName };
                 }
                 else if (item.DiscoutGroup > 0 && item.SubGroup > 0 && item.Rotation == 0)
                 {
-                    SubGroup sub = _treeBranches.SubGroup.FirstOrDefault(f => f.ID == item.SubGroup);
+                    SubGroup parent = treeBranches.SubGroup.FirstOrDefault(f => f.ID == item.SubGroup);
 
-                    if (sub != null)
+                    if (parent != null)
                     {
-                        groupName = sub.Name;
+                        groupName = parent.Name;
                     }
 
                     item.Parent = new SubGroup() { ID = item.SubGroup, Name = groupName };
                 }
                 else if (item.DiscoutGroup > 0 && item.SubGroup == 0 && item.Rotation == 0)
                 {
-                    DiscountGroup sub = _treeBranches.DiscountGroup.FirstOrDefault(f => f.ID == item.DiscoutGroup);
+                    DiscountGroup parent = treeBranches.DiscountGroup.FirstOrDefault(f => f.ID == item.DiscoutGroup);
 
-                    if (sub != null)
+                    if (parent != null)
                     {
-                        groupName = sub.Name;
+                        groupName = parent.Name;
                     }
 
                     item.Parent = new DiscountGroup() { ID = item.DiscoutGroup, Name = groupName };

@@ -24,21 +24,21 @@ namespace KsztaltowanieCeny.Logic.Models
         
    
         /// <summary>
-        /// Backed by _articleIDn; notification fires only when the number changes.
+        /// Backed by _articleID; notification fires only when the number changes.
         /// </summary>
         public int ArticleID
         {
             get
             {
-                return _articleIDn;
+                return _articleID;
             }
 
 
             set
             {
-                if (_articleIDn == value) { return; }
+                if (_articleID == value) { return; }
 
-                _articleIDn = value;
+                _articleID = value;
                 RaisePropertyChanged(properties.ArticleID);
             }
         }
@@ -47,15 +47,15 @@ namespace KsztaltowanieCeny.Logic.Models
         {
             get
             {
-                return _DiscountGroup;
+                return _discountGroup;
             }
 
 
             set
             {
-                if (_DiscountGroup == value) { return; }
+                if (_discountGroup == value) { return; }
 
-                _DiscountGroup = value;
+                _discountGroup = value;
                 RaisePropertyChanged(properties.DiscountGroup);
             }
         }
@@ -121,9 +121,9 @@ namespace KsztaltowanieCeny.Logic.Models
         #endregion
 
         #region Fields
-        private int _articleIDn;
+        private int _articleID;
 
-        private int _DiscountGroup;
+        private int _discountGroup;
 
         private int _priceIntervals;
 

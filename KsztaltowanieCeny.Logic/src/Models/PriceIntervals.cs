@@ -29,15 +29,15 @@ namespace KsztaltowanieCeny.Logic.Models
       {
             get
             {
-                return _discoutGroupn;
+                return _discoutGroup;
             }
 
 
             set
             {
-                if (_discoutGroupn == value) { return; }
+                if (_discoutGroup == value) { return; }
 
-                _discoutGroupn = value;
+                _discoutGroup = value;
                 RaisePropertyChanged(properties.DiscoutGroup);
             }
       }
@@ -158,7 +158,7 @@ namespace KsztaltowanieCeny.Logic.Models
       #endregion
 
       #region Fields
-      private int _discoutGroupn;
+      private int _discoutGroup;
 
         private int _subGroup;
 

@@ -26,15 +26,15 @@ namespace KsztaltowanieCeny.Logic.Models
         {
             get
             {
-                return _subGroupParentn;
+                return _subGroupParent;
             }
 
 
             set
             {
-                if (_subGroupParentn == value) { return; }
+                if (_subGroupParent == value) { return; }
 
-                _subGroupParentn = value;
+                _subGroupParent = value;
                 RaisePropertyChanged(properties.SubGroupParent);
             }
         }
@@ -116,7 +116,7 @@ namespace KsztaltowanieCeny.Logic.Models
 
         #region Fields
 
-        private int _subGroupParentn;
+        private int _subGroupParent;
 
         private bool _isCheckedinMenu;
 

@@ -56,8 +56,8 @@ namespace KsztaltowanieCeny.Logic.Models
         {
             // Copied to a local so a handler detaching between the check and the call cannot cause
             // a null call.
-            var mpropertyChanged = PropertyChanged;
-            if (mpropertyChanged != null) mpropertyChanged(this, eventArgs);
+            var handler = PropertyChanged;
+            if (handler != null) handler(this, eventArgs);
 
         }
 

@@ -24,40 +24,34 @@ namespace KsztaltowanieCeny.Logic.Service
             var rotations = GetRotations();
             var priceIntervals = GetPriceIntervals();
 
-            // OrderBy is deferred, so the sort runs when PriceIntervals is enumerated, not here.
-            var tmp = priceIntervals.OrderBy(x => x.PriceFrom);
-
             return new GroupedTreeBranches()
             {
                 DiscountGroup = discounts,
                 SubGroup = subGroup,
                 Rotation = rotations,
-                PriceIntervals = tmp
+                // OrderBy is deferred, so the sort runs when PriceIntervals is enumerated, not here.
+                PriceIntervals = priceIntervals.OrderBy(x => x.PriceFrom)
             };
         }
 
         List<Rotation> GetRotations()
         {
-            var tmp = _zw.GetRotations();
-            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.Rotation[], List<Rotation>>(tmp);
+            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.Rotation[], List<Rotation>>(_zw.GetRotations());
         }
 
         List<DiscountGroup> GetDiscountGroups()
         {
-            var tmp = _zw.GetDiscountGroups();
-            return AutoMapper.Mapper.Map<DiscountGroupDTO[], List<DiscountGroup>>(tmp);
+            return AutoMapper.Mapper.Map<DiscountGroupDTO[], List<DiscountGroup>>(_zw.GetDiscountGroups());
         }
 
         List<SubGroup> GetSubDiscountGroups()
         {
-            var tmp = _zw.GetSubDiscountGroups();
-            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.SubGroup[], List<SubGroup>>(tmp);
+            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.SubGroup[], List<SubGroup>>(_zw.GetSubDiscountGroups());
         }
 
         List<PriceIntervals> GetPriceIntervals()
         {
-            var tmp = _zw.GetPriceIntervals();
-            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.PriceIntervals[], List<PriceIntervals>>(tmp);
+            return AutoMapper.Mapper.Map<KsztaltowanieCeny.Repository.Models.PriceIntervals[], List<PriceIntervals>>(_zw.GetPriceIntervals());
         }
 
         public List<ArticleGroup> ConvertIntoArticleGroup(ArticleDTO[] selectedArticles)
@@ -82,9 +76,9 @@ namespace KsztaltowanieCeny.Logic.Service
 
         public void RemoveSavedArticleGroupPositions(List<ArticleGroup> result, List<ArticleGroup> alreadySavedInDB)
         {
-            var t1 = AutoMapper.Mapper.Map<List<ArticleGroup>, List<KsztaltowanieCeny.Repository.Models.ArticleGroup>>(result);
-            var t2 = AutoMapper.Mapper.Map<List<ArticleGroup>, List<KsztaltowanieCeny.Repository.Models.ArticleGroup>>(alreadySavedInDB);
-            _zw.RemoveSavedArticleGroupPositions(t1, t2);
+            _zw.RemoveSavedArticleGroupPositions(
+                AutoMapper.Mapper.Map<List<ArticleGroup>, List<KsztaltowanieCeny.Repository.Models.ArticleGroup>>(result),
+                AutoMapper.Mapper.Map<List<ArticleGroup>, List<KsztaltowanieCeny.Repository.Models.ArticleGroup>>(alreadySavedInDB));
         }
     }
 }

@@ -41,11 +41,11 @@ namespace KsztaltowanieCeny.Logic.Service
 
             // Any node that is not a DiscountGroup, SubGroup or Rotation is treated as a price
             // interval.
-            if (node as DiscountGroup != null)
+            if (node is DiscountGroup)
                 typeOf = DictionaryPositionType.DiscountGroup;
-            else if (node as SubGroup != null)
+            else if (node is SubGroup)
                 typeOf = DictionaryPositionType.SubGroup;
-            else if (node as Rotation != null)
+            else if (node is Rotation)
                 typeOf = DictionaryPositionType.Rotation;
             else
                 typeOf = DictionaryPositionType.PriceIntervals;
@@ -69,64 +69,59 @@ namespace KsztaltowanieCeny.Logic.Service
             int rotationId = 0;
             int priceIntervals = 0;
 
-            if(node as DiscountGroup != null)
+            if(node is DiscountGroup)
             {
-                var tmp = (node as DiscountGroup);
-                discoutGroupID = tmp.ID;
+                discoutGroupID = node.ID;
             }
-            else if(node as SubGroup != null)
+            else if(node is SubGroup)
             {
-                var tmp = (node as SubGroup);                
                 // Assumes a subgroup's Parent is always its discount group.
-                discoutGroupID = tmp.Parent.ID;
-                subGroupID = tmp.ID;
-            }else if(node as Rotation != null)
+                discoutGroupID = node.Parent.ID;
+                subGroupID = node.ID;
+            }else if(node is Rotation)
             {
-                var tmp = (node as Rotation);
-
                 // A rotation can hang directly under a discount group or under a subgroup; in the
                 // second case the discount group is the grandparent.
-                if (tmp.Parent as DiscountGroup != null)
+                if (node.Parent is DiscountGroup)
                 {
-                    discoutGroupID = (tmp.Parent as DiscountGroup).ID;
+                    discoutGroupID = node.Parent.ID;
                 }
                 else
                 {
-                    subGroupID = tmp.Parent.ID;
-                    discoutGroupID = tmp.Parent.Parent.ID;
+                    subGroupID = node.Parent.ID;
+                    discoutGroupID = node.Parent.Parent.ID;
                 }
 
-                rotationId = tmp.ID;
+                rotationId = node.ID;
             }
             else
             {
                 // A price interval can sit under a discount group, a subgroup or a rotation. If
                 // the parent is none of these, only the interval id is filled and the other ids
                 // stay 0.
-                if(node.Parent as DiscountGroup != null)
+                if(node.Parent is DiscountGroup)
                 {
-                    discoutGroupID = (node.Parent as DiscountGroup).ID;
+                    discoutGroupID = node.Parent.ID;
 
-                }else if (node.Parent as SubGroup != null)
+                }else if (node.Parent is SubGroup)
                 {
-                    var tmp = (node.Parent as SubGroup);
-                    discoutGroupID = tmp.Parent.ID;
-                    subGroupID = tmp.ID;
-                }  else if(node.Parent as Rotation != null)
+                    discoutGroupID = node.Parent.Parent.ID;
+                    subGroupID = node.Parent.ID;
+                }  else if(node.Parent is Rotation)
                 {
-                    var tmp = (node.Parent as Rotation);
+                    var rotation = node.Parent;
 
-                    if ((tmp.Parent as DiscountGroup) != null)
+                    if (rotation.Parent is DiscountGroup)
                     {
-                        discoutGroupID = (tmp.Parent as DiscountGroup).ID;
+                        discoutGroupID = rotation.Parent.ID;
                     }
-                    else if ((tmp.Parent as SubGroup) != null)
+                    else if (rotation.Parent is SubGroup)
                     {
-                        discoutGroupID  = (tmp.Parent as SubGroup).Parent.ID;
-                        subGroupID = (tmp.Parent as SubGroup).ID;
+                        discoutGroupID  = rotation.Parent.Parent.ID;
+                        subGroupID = rotation.Parent.ID;
                     }
 
-                    rotationId = tmp.ID;
+                    rotationId = rotation.ID;
                 }
                 priceIntervals = node.ID;
             }

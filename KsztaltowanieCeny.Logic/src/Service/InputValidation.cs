@@ -8,7 +8,7 @@ namespace KsztaltowanieCeny.Logic.Service
     /// </summary>
     public static class InputValidation
     {
-        static readonly decimal MaxPriceMarkup = 1000;
+        public const decimal MaxPriceMarkup = 1000;
 
         /// <summary>
         /// Clears the caller's dictionary and refills it, so errors from earlier calls are lost.
@@ -64,7 +64,7 @@ namespace KsztaltowanieCeny.Logic.Service
         /// <summary>
         /// Funkcja iterpretuje podana wartosc jako defaultValue i zwraca slownik z bledami cen
         /// </summary>
-        public static Dictionary<string, string> GetDefaultValueErrorDictionary(string defaultValue, decimal MaxDefaultValue = 1000)
+        public static Dictionary<string, string> GetDefaultValueErrorDictionary(string defaultValue, decimal MaxDefaultValue = MaxPriceMarkup)
         {
             Dictionary<string, string> d = new Dictionary<string, string>();
 
@@ -91,7 +91,7 @@ namespace KsztaltowanieCeny.Logic.Service
             return d;
         }
 
-        public static Dictionary<string, string> GetErrorDictionaryForPriceIntervals(string priceFrom, string priceTo, string defaultValue, decimal MaxDefaultValue = 1000)
+        public static Dictionary<string, string> GetErrorDictionaryForPriceIntervals(string priceFrom, string priceTo, string defaultValue, decimal MaxDefaultValue = MaxPriceMarkup)
         {
             Dictionary<string, string> d = new Dictionary<string, string>();
 

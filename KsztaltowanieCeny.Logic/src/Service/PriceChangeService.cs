@@ -49,8 +49,7 @@ namespace KsztaltowanieCeny.Logic.Service
         /// </summary>
         public void ReverPriceChange(IDictionary<int, string> changes)
         {
-            string tmp = JsonConvert.SerializeObject(changes);
-            _service.ReverPriceChange(tmp);
+            _service.ReverPriceChange(JsonConvert.SerializeObject(changes));
         }
     }
 }

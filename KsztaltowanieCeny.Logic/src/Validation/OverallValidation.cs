@@ -12,12 +12,12 @@ namespace KsztaltowanieCeny.Logic.Validation
         /// A branch counts as chosen when any of the four ids is non-zero; all zeros means nothing
         /// was selected.
         /// </summary>
-        public static bool CheckIfUserChoosedBranch(DiscountTreePositionDTO item2)
+        public static bool CheckIfUserChoosedBranch(DiscountTreePositionDTO branch)
         {
-            if (item2.DiscountGroup == 0 &&
-                item2.PriceIntervals == 0 &&
-                item2.Rotation == 0 &&
-                item2.SubGroup == 0)
+            if (branch.DiscountGroup == 0 &&
+                branch.PriceIntervals == 0 &&
+                branch.Rotation == 0 &&
+                branch.SubGroup == 0)
             {
                 return false;
             }
