@@ -58,8 +58,7 @@ namespace KsztaltowanieCeny.Repository.Services
         {
             // The string must be a JSON object keyed by integers, for example {"12":"x"}; a
             // non-integer key makes the deserializer throw.
-            Dictionary<int, string> temp = JsonConvert.DeserializeObject<Dictionary<int, string>>(dictionaryChanges); 
-            _service.ReverPriceChange(temp);
+            _service.ReverPriceChange(JsonConvert.DeserializeObject<Dictionary<int, string>>(dictionaryChanges));
         }
 
 

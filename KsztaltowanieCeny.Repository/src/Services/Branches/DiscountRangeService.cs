@@ -73,10 +73,9 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
         /// </summary>
         public DiscountRange[] GetDiscountRanges(int id)
         {
-            var temp = _source.GetAllPositions();
             DiscountRange model;
             var res = new List<DiscountRange>();
-            foreach (var item in temp)
+            foreach (var item in _source.GetAllPositions())
             {
                 model = ConvertFromDTO(item);
                 // A null DTO turns into a null model here, and reading its DiscountGroup would
@@ -90,7 +89,7 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
         public DiscountRange[] GetAllPositions()
         {
             // Null rows become null entries in the result array.
-            return _source.GetAllPositions().Select(x => { return ConvertFromDTO(x); }).ToArray();
+            return _source.GetAllPositions().Select(x => ConvertFromDTO(x)).ToArray();
         }
 
         public void RemovePosition(int id)

@@ -46,11 +46,10 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
 
         public PriceIntervals[] GetAllPositions()
         {
-            var temp = _service.GetAllPositions();
             PriceIntervals res;
             SelroTro.MotoCls.Models.KsztaltowanieCeny.PrzedzialCenowyDTO errItem = null;
             List<PriceIntervals> result = new List<PriceIntervals>();
-            foreach (var item in temp)
+            foreach (var item in _service.GetAllPositions())
             {
                 // Kept outside the try block so the catch can log which row failed.
                 errItem = item;
@@ -60,7 +59,8 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
                 {
                     res = ConvertToPriceIntervals(item);
                     if (res == null) continue;
-                    // ConvertToPriceIntervals already sets ID, so this line has no effect.
+                    // An empty row comes back from ConvertToPriceIntervals with ID 0, so the row
+                    // key is set here as well.
                     res.ID = item.przedzial_cenowy_id;
                     result.Add(res);
                 }
@@ -79,10 +79,9 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
         /// </summary>
         public PriceIntervals[] GetAllPositions(int id)
         {
-            var temp = _service.GetAllPositions();
             PriceIntervals res;
             List<PriceIntervals> result = new List<PriceIntervals>();
-            foreach (var item in temp)
+            foreach (var item in _service.GetAllPositions())
             {
                 res = ConvertToPriceIntervals(item);
                 if (res != null && res.SubGroup == id)
@@ -135,10 +134,9 @@ namespace KsztaltowanieCeny.Repository.Services.Branches
         /// </summary>
         public PriceIntervals[] GetPositionsByDiscountGroup(int discountGroup)
         {
-            var temp = _service.GetAllPositions();
             PriceIntervals res;
             List<PriceIntervals> result = new List<PriceIntervals>();
-            foreach (var item in temp)
+            foreach (var item in _service.GetAllPositions())
             {
                 res = ConvertToPriceIntervals(item);
                 if (res != null && res.DiscoutGroup == discountGroup)
