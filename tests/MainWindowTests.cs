@@ -34,9 +34,9 @@ namespace KsztaltowanieCeny.Tests
             group.IsSelected = true;
             vm.GeneratePricesCommand.Execute(null);
             var generator = (PriceGeneratorVM)windows.Opened.Last();
-            Assert.Equal(new[] { 40m, 30m }, generator.gpd.OrderBy(o => o.Id).Select(s => s.Precent));
+            Assert.Equal(new[] { 40m, 30m }, generator.Prices.OrderBy(o => o.Id).Select(s => s.Precent));
             Assert.Equal(1, generator.UserID);
-            Assert.Equal(new[] { 0, 1, 2, 3 }, generator.sp.Select(s => s.Id));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, generator.SalePrices.Select(s => s.Id));
             vm.CopyPriceIntervalsCommand.Execute(null);
             var copy = (CopyPriceVM)windows.Opened.Last();
             Assert.Same(group, copy.ChosenBranch);

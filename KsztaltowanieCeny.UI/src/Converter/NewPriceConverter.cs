@@ -9,7 +9,7 @@ namespace KsztaltowanieCeny.UI.Converter
     {
         private static SolidColorBrush changeColorRed = new SolidColorBrush(Colors.Red);
         private static SolidColorBrush changeColorGreen = new SolidColorBrush(Colors.Green);
-        private static SolidColorBrush changeColorTransparent = new SolidColorBrush(Colors.Black);
+        private static SolidColorBrush changeColorBlack = new SolidColorBrush(Colors.Black);
 
         /// <summary>
         /// Expects values[0] and values[1] as decimals; only the first is type-checked, so a
@@ -30,7 +30,7 @@ namespace KsztaltowanieCeny.UI.Converter
 
                 if ((decimal)values[0] == (decimal)values[1])
                 {
-                    return changeColorTransparent;
+                    return changeColorBlack;
                 }
 
                 return changeColorGreen;

@@ -36,7 +36,7 @@ namespace KsztaltowanieCeny.UI.Extension
             var textBox = sender as TextBox;
             if (textBox != null)
             {
-                if (e.Key == Key.Return && e.Key == Key.Return)
+                if (e.Key == Key.Return)
                 {
                     // Focus leaving the box also lets a LostFocus binding push its value to the
                     // source.

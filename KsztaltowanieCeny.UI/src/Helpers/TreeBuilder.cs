@@ -20,11 +20,11 @@ namespace KsztaltowanieCeny.UI.Helpers
         private readonly Utility _utility;
         public TreeNode TreeNode { get; set; }
 
-        public TreeBuilder(GroupedTreeBranches _treeBranches)
+        public TreeBuilder(GroupedTreeBranches treeBranches)
         {
             _utility = new Utility();
 
-            treeBranches = _treeBranches;
+            this.treeBranches = treeBranches;
 
             // Parent links must be generated before CreateTree, because every child is matched to
             // its branch through its Parent.
@@ -50,7 +50,7 @@ namespace KsztaltowanieCeny.UI.Helpers
                     {
                         // Parent is reassigned to the tree node itself, replacing whatever object
                         // GenerateParentObjects set.
-                        t.Parent = (ITreeNode)firstLvlItem;
+                        t.Parent = firstLvlItem;
                         firstLvlItem.AddChild(t);
                     });
                 }
@@ -60,7 +60,7 @@ namespace KsztaltowanieCeny.UI.Helpers
                 {
                     Each(firstLvlItemSubGroup, t =>
                     {
-                        t.Parent = (ITreeNode)firstLvlItem;
+                        t.Parent = firstLvlItem;
                         firstLvlItem.AddChild(t);
                     });
 
@@ -73,7 +73,7 @@ namespace KsztaltowanieCeny.UI.Helpers
                         {
                             Each(secondLevelItemPriceIntervals, t =>
                             {
-                                t.Parent = (ITreeNode)secondLevel;
+                                t.Parent = secondLevel;
                                 secondLevel.AddChild(t);
                             });
                         }
@@ -107,9 +107,9 @@ namespace KsztaltowanieCeny.UI.Helpers
         /// <summary>
         /// Returns true for both a null and an empty sequence, so callers skip work in either case.
         /// </summary>
-        private bool IsNull<T>(IEnumerable<T> secondLevelItemPriceIntervals)
+        private bool IsNull<T>(IEnumerable<T> items)
         {
-            if (secondLevelItemPriceIntervals == null || !secondLevelItemPriceIntervals.Any())
+            if (items == null || !items.Any())
             {
                 return true;
             }
@@ -190,16 +190,16 @@ namespace KsztaltowanieCeny.UI.Helpers
         /// stops as soon as the first remaining article is found in no branch, leaving the rest in
         /// place.
         /// </summary>
-        public void RemoveArticlesFromUnknownBranch(IList<ArticleDTO> obj, ITreeNode treeNode)
+        public void RemoveArticlesFromUnknownBranch(IList<ArticleDTO> articles, ITreeNode treeNode)
         {
-            var articlesLeft = obj.ToList();
+            var articlesLeft = articles.ToList();
             while (articlesLeft.Any())
             {
                 var branch = GetBranchBasedOnArticleID(treeNode, articlesLeft.First().Id);
                 if (branch == null)
                     return;
 
-                foreach (var art in obj.Where(w => articlesLeft.Any(a => a.Id == w.Id)))
+                foreach (var art in articles.Where(w => articlesLeft.Any(a => a.Id == w.Id)))
                 {
                     // Matches on ArticleID, as GetBranchBasedOnArticleID does. SingleOrDefault
                     // throws if two children share the ArticleID.

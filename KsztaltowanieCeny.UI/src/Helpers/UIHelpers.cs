@@ -21,8 +21,8 @@ namespace KsztaltowanieCeny.UI.Helpers
             }
             catch (Exception e)
             {
-                IUIExceptionHandler _exceptionService = new UIExceptionHandler();
-                _exceptionService.SaveExceptionInDB("HeadquarterID", $"Pobieranie filii glownej.", e);
+                IUIExceptionHandler exceptionService = new UIExceptionHandler();
+                exceptionService.SaveExceptionInDB("HeadquarterID", $"Pobieranie filii glownej.", e);
 
                 return -1;
             }

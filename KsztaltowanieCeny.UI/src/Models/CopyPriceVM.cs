@@ -23,22 +23,22 @@ namespace KsztaltowanieCeny.UI.Models
         /// <summary>
         /// Typ zarzadcy okien
         /// </summary>
-        public Helpers.IWindowManager _windowManager { get; set; }
+        public Helpers.IWindowManager WindowManager { get; set; }
         /// <summary>
         /// Usuwanie serwis
         /// </summary>
-        public IRemoveBranch _removeService { get; set; }
+        public IRemoveBranch RemoveService { get; set; }
         /// <summary>
         /// Komunikacja
         /// </summary>
-        public IOnScreenCommunication _communication { get; set; }
+        public IOnScreenCommunication Communication { get; set; }
         /// <summary>
         /// Budowanie drzewa
         /// </summary>
-        public TreeBuilder _treeBuilder { get; set; }
+        public TreeBuilder TreeBuilder { get; set; }
         /// <summary>
         /// Repozutpor czy to dyskontowa/podsgrupa do edycji
         /// </summary>
-        public IBranchHandler _branchService { get; set; }
+        public IBranchHandler BranchService { get; set; }
     }
 }

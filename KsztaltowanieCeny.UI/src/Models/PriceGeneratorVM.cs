@@ -13,8 +13,8 @@ namespace KsztaltowanieCeny.UI.Models
     public class PriceGeneratorVM
     {
         public int UserID { get; set; }
-        public List<PriceDTO> gpd { get; set; }
-        public List<SalePrice> sp { get; set; }
+        public List<PriceDTO> Prices { get; set; }
+        public List<SalePrice> SalePrices { get; set; }
         public IPriceChange PriceService { get; set; }
         public IOnScreenCommunication OnScreenCommunication { get; set; }
         public IHistoryService HistoryService { get; set; }

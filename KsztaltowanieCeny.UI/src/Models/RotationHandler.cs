@@ -32,7 +32,7 @@ namespace KsztaltowanieCeny.UI.Models
         }
 
         IUIExceptionHandler _exception;
-        public IUIExceptionHandler _exceptionService
+        public IUIExceptionHandler ExceptionService
         {
             get { return _exception; }
             set
@@ -43,9 +43,7 @@ namespace KsztaltowanieCeny.UI.Models
                 }
 
                 _exception = value;
-                // The event name must match the property name exactly, including the leading
-                // underscore, or bindings to it will not update.
-                RaisePropertyChanged("_exceptionService");
+                RaisePropertyChanged("ExceptionService");
             }
         }
 

@@ -23,50 +23,42 @@ namespace KsztaltowanieCeny.UI.Service
         /// </summary>
         public void ConfirmOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Operacja została przeprowadzona pomyślnie.", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Operacja została przeprowadzona pomyślnie.", CommunicationType = CommunicationType.Information });
         }
 
         public void ConfirmCreateOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została utworzona pomyślnie", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Pozycja została utworzona pomyślnie", CommunicationType = CommunicationType.Information });
         }
 
         public void ConfirmDeleteOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie usunieta", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Pozycja została pomyślnie usunieta", CommunicationType = CommunicationType.Information });
         }
 
         public void ConfirmEditOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie zmodyfikowana", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Pozycja została pomyślnie zmodyfikowana", CommunicationType = CommunicationType.Information });
         }
 
         public void ConfirmPriceChange()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Ceny zostały pomyślnie zmodyfikowane", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Ceny zostały pomyślnie zmodyfikowane", CommunicationType = CommunicationType.Information });
         }
 
         public void ConfirmUnassignOperation()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Pozycja została pomyślnie odpięta", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Pozycja została pomyślnie odpięta", CommunicationType = CommunicationType.Information });
         }
 
         public void FileSaved()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Konfiguracja została zapisana", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Konfiguracja została zapisana", CommunicationType = CommunicationType.Information });
         }
 
         public void LogSaved()
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = "Plik z logami został zapisany", CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = "Plik z logami został zapisany", CommunicationType = CommunicationType.Information });
         }
 
         /// <summary>
@@ -74,14 +66,12 @@ namespace KsztaltowanieCeny.UI.Service
         /// </summary>
         public void ShowError(string message)
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Error };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Error });
         }
 
         public void ShowWarning(string text)
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = text, CommunicationType = CommunicationType.Warning };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = text, CommunicationType = CommunicationType.Warning });
         }
 
         /// <summary>
@@ -89,8 +79,7 @@ namespace KsztaltowanieCeny.UI.Service
         /// </summary>
         public void Inform(string message)
         {
-            CommunicationBase base1 = new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Information };
-            _windowManager.OpenCommunicationWindow(base1);
+            _windowManager.OpenCommunicationWindow(new CommunicationBase() { Information = message, CommunicationType = CommunicationType.Information });
         }
     }
 }

@@ -123,7 +123,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
             private Mode _mode;
 
-            public Mode _selectedMode
+            public Mode SelectedMode
             {
                 get => _mode;
                 set
@@ -133,7 +133,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         return;
                     }
                     this._mode = value;
-                    RaisePropertyChanged(() => this._selectedMode);
+                    RaisePropertyChanged(() => SelectedMode);
                 }
             }
 
@@ -188,7 +188,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             }
 
             public Dictionary<string, string> Errors { get; } = new Dictionary<string, string>();
-            private readonly IOnScreenCommunication _communicat;
+            private readonly IOnScreenCommunication _communication;
             private IBranch<DiscountGroup> _discountService;
             private IBranch<SubGroup> _subGroupService;
 
@@ -202,9 +202,9 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 _windowManager = gh.WindowManager;
                 _branchType = gh.BranchType;
                 // Must be set before InitializeNames, which picks the title and margin by mode.
-                _selectedMode = gh.Mode;
+                SelectedMode = gh.Mode;
 
-                _communicat = new OnScreenCommunication(_windowManager);
+                _communication = new OnScreenCommunication(_windowManager);
 
                 // Created for every branch type because GetAllParentSubGroup reads from it before
                 // InitializeService runs.
@@ -260,7 +260,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
             private void OnAddOrEditGroupCommand(object ob)
             {
-                switch (_selectedMode)
+                switch (SelectedMode)
                 {
                     case Mode.Adding:
                         AddPosition();
@@ -290,7 +290,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         break;
                 }
 
-                _communicat.ConfirmCreateOperation();
+                _communication.ConfirmCreateOperation();
                 CloseAction();
             }
 
@@ -301,14 +301,14 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 // window stays open.
                 if (_parentSubGroup.Where(w => w.Name == Name && w.DefaultValue == Convert.ToDecimal(DefaultValue)).Any())
                 {
-                    _communicat.ShowError("Nie można dodać takiej rotacji");
+                    _communication.ShowError("Nie można dodać takiej rotacji");
                     return false;
                 }
 
                 var group = new SubGroup()
                 {
                     Name = Name,
-                    DefaultValue = Convert.ToDecimal(DefaultValue.ToString())
+                    DefaultValue = Convert.ToDecimal(DefaultValue)
                 };
 
                 // Set only when a DiscountGroup was passed in. Otherwise the new subgroup is saved
@@ -327,7 +327,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 var group = new DiscountGroup()
                 {
                     Name = Name,
-                    DefaultValue = Convert.ToDecimal(DefaultValue.ToString()),
+                    DefaultValue = Convert.ToDecimal(DefaultValue),
                 };
 
                 _discountService.CreateNew(group);
@@ -353,7 +353,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                         break;
                 }
 
-                _communicat.ConfirmEditOperation();
+                _communication.ConfirmEditOperation();
                 CloseWindow();
 
             }
@@ -364,7 +364,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 {
                     GroupName = Name,
                     Name = Name,
-                    DefaultValue = Convert.ToDecimal(DefaultValue.ToString()),
+                    DefaultValue = Convert.ToDecimal(DefaultValue),
                     ID = DiscountGroup.ID
                 };
 
@@ -378,7 +378,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 // both match an existing parent position.
                 if (_parentSubGroup.Where(w => w.Name == Name && w.DefaultValue == Convert.ToDecimal(DefaultValue)).Any())
                 {
-                    _communicat.ShowError("Edycja nie powiodła się.");
+                    _communication.ShowError("Edycja nie powiodła się.");
                     return false;
                 }
 
@@ -386,7 +386,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 var group = new SubGroup()
                 {
                     Name = Name,
-                    DefaultValue = Convert.ToDecimal(DefaultValue.ToString()),
+                    DefaultValue = Convert.ToDecimal(DefaultValue),
                     ID = SubGroup.ID,
                     SubGroupParent = SubGroup.SubGroupParent
                 };
@@ -421,13 +421,13 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 // fields.
                 DefaultValue = SubGroup?.DefaultValue.ToString();
 
-                if (_selectedMode == Mode.Adding)
+                if (SelectedMode == Mode.Adding)
                 {
                     Title = "Dodaj nową podgrupę rabatową";
                     if (DiscountGroup != null)
                         Title += @" dla " + DiscountGroup.Name;
                 }
-                else if (_selectedMode == Mode.Editing)
+                else if (SelectedMode == Mode.Editing)
                 {
                     Title = "Edytuj podgrupę rabatową " + SubGroup.Name;
                     // The DefaultValue setter above has already filled the margin with this value.
@@ -440,11 +440,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 DiscountGroup = group as DiscountGroup;
                 Name = DiscountGroup?.Name;
                 DefaultValue = DiscountGroup?.DefaultValue.ToString();
-                if (_selectedMode == Mode.Adding)
+                if (SelectedMode == Mode.Adding)
                 {
                     Title = "Dodaj nową grupę rabatową";
                 }
-                else if (_selectedMode == Mode.Editing)
+                else if (SelectedMode == Mode.Editing)
                 {
                     Title = "Edytuj grupę rabatową " + Name;
                     ProfitMargin = CalculateProfitMargin();
@@ -484,7 +484,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
                     // Margin from markup as markup / (markup + 100) * 100, rounded to 2 places,
                     // e.g. markup 25 gives 25 / 125 * 100 = 20. Parsing follows the current
                     // culture, and null or unparsable input yields an empty string.
-                    val = Math.Round((Convert.ToDouble(_defaultValue) / (Convert.ToDouble(_defaultValue) + (double)100)) * 100, 2).ToString();
+                    val = Math.Round((Convert.ToDouble(_defaultValue) / (Convert.ToDouble(_defaultValue) + 100)) * 100, 2).ToString();
                 }
                 return val;
             }
@@ -510,7 +510,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             private void CollectErrors()
             {
                 Errors.Clear();
-                var defaultValueErrors = InputValidation.GetDefaultValueErrorDictionary(DefaultValue, 1000);
+                var defaultValueErrors = InputValidation.GetDefaultValueErrorDictionary(DefaultValue, InputValidation.MaxPriceMarkup);
                 var names = InputValidation.GetNameErrorDictionary(new string[]{Name});
 
                 foreach (var e in defaultValueErrors) Errors.Add(e.Key, e.Value);

@@ -349,7 +349,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             double pPrice;
             if (_defaultValue != "" && double.TryParse(_defaultValue, out pPrice))
             {
-                res = Math.Round(((Convert.ToDouble(_defaultValue) / 1 / (Convert.ToDouble(_defaultValue) + 100)) *
+                res = Math.Round(((Convert.ToDouble(_defaultValue) / (Convert.ToDouble(_defaultValue) + 100)) *
                                   100),
                     2).ToString();
             }
@@ -366,7 +366,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             double pPrice;
             if (_profitMargin != "" && double.TryParse(_profitMargin, out pPrice))
             {
-                res = Math.Round(((Convert.ToDouble(_profitMargin) / 1 / (100 - Convert.ToDouble(_profitMargin))) *
+                res = Math.Round(((Convert.ToDouble(_profitMargin) / (100 - Convert.ToDouble(_profitMargin))) *
                                   100),
                     2).ToString();
 
@@ -380,10 +380,10 @@ namespace KsztaltowanieCeny.UI.ViewModel
         /// stored, 120–200 passes, while 100–200 (start inside 50–120), 30–40 (end inside 0–50)
         /// and 0–60 (holding 0–50) fail.
         /// </summary>
-        private bool ErrorWithPrice(string PriceFrom, string priceTo, int editedPriceIntervalsId)
+        private bool ErrorWithPrice(string priceFrom, string priceTo, int editedPriceIntervalsId)
         {
-            decimal.TryParse(PriceFrom, out decimal cenaOd);
-            decimal.TryParse(PriceTo, out decimal cenaDo);
+            decimal.TryParse(priceFrom, out decimal cenaOd);
+            decimal.TryParse(priceTo, out decimal cenaDo);
             foreach (var pi in AllPriceIntervals)
             {
                 if (pi.ID != editedPriceIntervalsId)
@@ -439,7 +439,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private void CollectErrors()
         {
             Errors.Clear();
-            var inputErrors = InputValidation.GetErrorDictionaryForPriceIntervals(_priceFrom, _priceTo, _defaultValue, 1000);
+            var inputErrors = InputValidation.GetErrorDictionaryForPriceIntervals(_priceFrom, _priceTo, _defaultValue, InputValidation.MaxPriceMarkup);
             foreach (var error in inputErrors)
             {
                 this.Errors.Add(error.Key, error.Value);

@@ -362,7 +362,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             double pPrice;
             if (_defaultValue != "" && double.TryParse(_defaultValue, out pPrice))
             {
-                res = Math.Round(((Convert.ToDouble(_defaultValue) / 1 / (Convert.ToDouble(_defaultValue) + 100)) *
+                res = Math.Round(((Convert.ToDouble(_defaultValue) / (Convert.ToDouble(_defaultValue) + 100)) *
                                   100),
                     2).ToString();
             }
@@ -379,7 +379,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             double pPrice;
             if (_profitMargin != "" && double.TryParse(_profitMargin, out pPrice))
             {
-                res = Math.Round(((Convert.ToDouble(_profitMargin) / 1 / (100 - Convert.ToDouble(_profitMargin))) *
+                res = Math.Round(((Convert.ToDouble(_profitMargin) / (100 - Convert.ToDouble(_profitMargin))) *
                                   100),
                     2).ToString();
 
@@ -394,7 +394,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private void CollectErrors()
         {
             Errors.Clear();
-            var defaultValueErrors = InputValidation.GetDefaultValueErrorDictionary(_defaultValue, 1000);
+            var defaultValueErrors = InputValidation.GetDefaultValueErrorDictionary(_defaultValue, InputValidation.MaxPriceMarkup);
             var nameErrors = InputValidation.GetNameErrorDictionary(new[] { _name });
             foreach (var error in defaultValueErrors)
             {

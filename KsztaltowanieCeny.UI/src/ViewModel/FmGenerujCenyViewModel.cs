@@ -3,6 +3,7 @@ using GalaSoft.MvvmLight.Command;
 using KsztaltowanieCeny.Logic.Abstract;
 using KsztaltowanieCeny.Logic.Helpers;
 using KsztaltowanieCeny.Logic.Models;
+using KsztaltowanieCeny.Logic.Models.Enums;
 using KsztaltowanieCeny.Logic.Service;
 using KsztaltowanieCeny.UI.Helpers;
 using KsztaltowanieCeny.UI.Models;
@@ -222,7 +223,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
 
         /// <summary>
         /// TreeArticles is created before it is filled, and GridData is set before the build that
-        /// reads it. With a null gpd, no rows are built and no cache is written. The services are
+        /// reads it. With null Prices, no rows are built and no cache is written. The services are
         /// assigned after the build, which does not use them.
         /// </summary>
         public FmGenerujCenyViewModel(PriceGeneratorVM pgvm)
@@ -233,19 +234,19 @@ namespace KsztaltowanieCeny.UI.ViewModel
             SalesPriceName = new ObservableCollection<SalePrice>();
 
             // Inicjalizacja 
-            GridData = pgvm.gpd; // Json co ma byc
+            GridData = pgvm.Prices; // Json co ma byc
             UserID = pgvm.UserID;
             // Wypelnij drzewo na starcie
-            if (pgvm.gpd != null)
+            if (pgvm.Prices != null)
             {
                 AddPositionsToTreeArticles();
             }
             // wypelnij to co ma byc w combo
-            if (pgvm.sp != null)
+            if (pgvm.SalePrices != null)
             {
                 // Options are added to the existing collection, not swapped in, so SalesPriceName
                 // keeps the same instance.
-                pgvm.sp.ForEach(SalesPriceName.Add);
+                pgvm.SalePrices.ForEach(SalesPriceName.Add);
             }
             _priceService = pgvm.PriceService;
             _communication = pgvm.OnScreenCommunication;
@@ -292,7 +293,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             InitializeDataInDataGrid(new SalePrice()
             {
-                Id = 1,
+                Id = (int)PriceComboBox.BasePrice,
             });
         }
         /// <summary>
@@ -316,21 +317,21 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 // row is still added.
                 switch (sp.Id)
                 {
-                    case 0: // FIFO
+                    case (int)PriceComboBox.SalesPriceFIFO: // FIFO
                         p.SalesPrice = towar.SalesPriceFIFO;
                         // Arguments are the chosen base price, the article's percentage and its
                         // current retail price, in that order. The same order holds in every case.
                         p.NewDetal = MathematicalOperations.CountPercent(towar.SalesPriceFIFO, towar.Precent, towar.BaseSalesPrice);
                         break;
-                    case 1: // Podstawowa
+                    case (int)PriceComboBox.BasePrice: // Podstawowa
                         p.SalesPrice = towar.BasePrice;
                         p.NewDetal = MathematicalOperations.CountPercent(towar.BasePrice, towar.Precent, towar.BaseSalesPrice);
                         break;
-                    case 2: // Ostatnia
+                    case (int)PriceComboBox.SalesPriceLast: // Ostatnia
                         p.SalesPrice = towar.SalesPriceLast;
                         p.NewDetal = MathematicalOperations.CountPercent(towar.SalesPriceLast, towar.Precent, towar.BaseSalesPrice);
                         break;
-                    case 3: // Średnia
+                    case (int)PriceComboBox.SalesPriceAverage: // Średnia
                         p.SalesPrice = towar.SalesPriceAverage;
                         p.NewDetal = MathematicalOperations.CountPercent(towar.SalesPriceAverage, towar.Precent, towar.BaseSalesPrice);
                         break;

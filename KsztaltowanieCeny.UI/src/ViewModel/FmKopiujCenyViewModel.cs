@@ -128,11 +128,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // This runs before the services are copied, so InitializeItem must not use them.
             // AddPriceIntervalsToList reads ChosenBranch, so it has to come after this.
             InitializeItem(copyPriceVM);
-            _windowManager = copyPriceVM._windowManager;
-            _removeService = copyPriceVM._removeService;
-            onScreenCommunication = copyPriceVM._communication;
-            _treeBuilder = copyPriceVM._treeBuilder;
-            _branchService = copyPriceVM._branchService;
+            _windowManager = copyPriceVM.WindowManager;
+            _removeService = copyPriceVM.RemoveService;
+            onScreenCommunication = copyPriceVM.Communication;
+            _treeBuilder = copyPriceVM.TreeBuilder;
+            _branchService = copyPriceVM.BranchService;
             CloseAction = action;
             AddPriceIntervalsToList();
         }
@@ -163,8 +163,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         private AssaignToBranch CreateTypeAssignToBranch(TreeNode parentBranch)
         {
             var assaignToBranch = new AssaignToBranch() { MiddleText = "Przedział od: ", WindowManager = _windowManager, BranchType = Logic.Models.Enums.BranchType.PriceIntervals, Title = "Przypisz przedział cenowy" };
-            var raw = GetPriceIntervals();
-            assaignToBranch.RawObjects = raw.ToArray();
+            assaignToBranch.RawObjects = GetPriceIntervals().ToArray();
             assaignToBranch.BaseObject = parentBranch;
             assaignToBranch.CopyPriceIntervals = true;
             return assaignToBranch;
@@ -279,8 +278,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
             }
             var setTreeFilters = new Logic.Helpers.SetFiltersOnUI(_branchService);
             // SetFilters reads the branches afresh, so each search starts from the whole tree.
-            var v = setTreeFilters.SetFilters(s, WholeTree);
-            CreateNewTree(v);
+            CreateNewTree(setTreeFilters.SetFilters(s, WholeTree));
         }
     }
 }

@@ -174,11 +174,11 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 GeneralTree = branches.TreeNode,
                 ChosenBranch = node,
-                _windowManager = _windowManager,
-                _removeService = new RemoveBranchHandler(),
-                _communication = new OnScreenCommunication(_windowManager),
-                _treeBuilder = branches,
-                _branchService = _branchService
+                WindowManager = _windowManager,
+                RemoveService = new RemoveBranchHandler(),
+                Communication = new OnScreenCommunication(_windowManager),
+                TreeBuilder = branches,
+                BranchService = _branchService
             });
             LoadTree();
         }
@@ -203,9 +203,9 @@ namespace KsztaltowanieCeny.UI.ViewModel
             _windowManager.OpenPriceGeneratorWindow(new PriceGeneratorVM
             {
                 UserID = _userID,
-                gpd = prices,
+                Prices = prices,
                 // The retail price itself is no base for a new one: the generator prices from the others.
-                sp = Enum.GetValues(typeof(PriceComboBox)).Cast<PriceComboBox>().Where(w => w != PriceComboBox.BaseSalesPrice).Select(s => new SalePrice { Id = (int)s, Name = s.ToString() }).ToList(),
+                SalePrices = Enum.GetValues(typeof(PriceComboBox)).Cast<PriceComboBox>().Where(w => w != PriceComboBox.BaseSalesPrice).Select(s => new SalePrice { Id = (int)s, Name = s.ToString() }).ToList(),
                 PriceService = new PriceChangeService(),
                 HistoryService = new HistoryService(),
                 OnScreenCommunication = new OnScreenCommunication(_windowManager)

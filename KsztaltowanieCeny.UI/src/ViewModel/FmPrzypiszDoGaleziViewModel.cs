@@ -390,22 +390,22 @@ namespace KsztaltowanieCeny.UI.ViewModel
                 case DiscountGroup _:
                     ParentType = BranchType.DiscountGroup;
                     DG = baseObject as DiscountGroup;
-                    Parent = baseObject as DiscountGroup;
+                    Parent = baseObject;
                     break;
                 case SubGroup _:
                     ParentType = BranchType.SubGroup;
                     SG = baseObject as SubGroup;
-                    Parent = baseObject as SubGroup;
+                    Parent = baseObject;
                     break;
                 case Rotation _:
                     ParentType = BranchType.Rotation;
                     Rot = baseObject as Rotation;
-                    Parent = baseObject as Rotation;
+                    Parent = baseObject;
                     break;
                 case PriceIntervals _:
                     ParentType = BranchType.PriceIntervals;
                     PI = baseObject as PriceIntervals;
-                    Parent = baseObject as PriceIntervals;
+                    Parent = baseObject;
                     break;
             }
 

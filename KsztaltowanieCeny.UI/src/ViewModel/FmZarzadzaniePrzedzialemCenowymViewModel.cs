@@ -179,7 +179,7 @@ namespace KsztaltowanieCeny.UI.ViewModel
         {
             // The prefix check looks for the text being prepended, so a Parent name reached twice
             // gains the prefix once.
-            list.Where(w => w.Parent != null).ToList().ForEach(f => f.Parent.Name = !f.Parent.Name.StartsWith("  rodzic: ") ? ("  " + "rodzic" + ": " + f.Parent.Name) : f.Parent.Name);
+            list.Where(w => w.Parent != null).ToList().ForEach(f => f.Parent.Name = !f.Parent.Name.StartsWith("  rodzic: ") ? ("  rodzic: " + f.Parent.Name) : f.Parent.Name);
             var tmp = list.Where(w => w.Parent == null).ToList();
             // Entries without a Parent come first in their original order, followed by entries
             // with a Parent sorted by Name.

@@ -158,14 +158,14 @@ namespace KsztaltowanieCeny.UI.ViewModel
             // shows no stale rows.
             Rotations.Clear();
             // Utwórz liste tylko dla rotacji
-            var dg = _rotationService.GetAllPositions()
+            var rotations = _rotationService.GetAllPositions()
                 .Where(w => w.GroupID == 0)
                 .OrderBy(o => o.Name)
                 .ToArray();
 
             // A new collection is assigned rather than refilled, so the setter raises the
             // Rotations change and the bound list picks it up.
-            Rotations = new ObservableCollection<Rotation>(dg);
+            Rotations = new ObservableCollection<Rotation>(rotations);
 
             // Must come after the assignment above, since it walks the new Rotations.
             AssaignParrentToRotation();
@@ -244,20 +244,20 @@ namespace KsztaltowanieCeny.UI.ViewModel
             {
                 // The parent is matched on the rotation's GroupID. A discount group with that ID
                 // wins over a subgroup with the same ID.
-                var resDGGen = dGs.Where(w => w.ID == element.GroupID).FirstOrDefault();
-                var resSGGen = sgs.Where(w => w.ID == element.GroupID).FirstOrDefault();
-                if (resDGGen != null)
+                var parentDiscountGroup = dGs.Where(w => w.ID == element.GroupID).FirstOrDefault();
+                var parentSubGroup = sgs.Where(w => w.ID == element.GroupID).FirstOrDefault();
+                if (parentDiscountGroup != null)
                 {
                     // A name already starting with "  rodzic: " is left as it is, so the prefix
                     // never doubles. For example, "X" becomes "  rodzic: X" and then stays that
                     // way.
-                    resDGGen.Name = resDGGen.Name.StartsWith("  rodzic: ") ? resDGGen.Name : "  rodzic: " + resDGGen.Name;
-                    element.Parent = resDGGen;
+                    parentDiscountGroup.Name = parentDiscountGroup.Name.StartsWith("  rodzic: ") ? parentDiscountGroup.Name : "  rodzic: " + parentDiscountGroup.Name;
+                    element.Parent = parentDiscountGroup;
                 }
-                else if (resSGGen != null)
+                else if (parentSubGroup != null)
                 {
-                    resSGGen.Name = resSGGen.Name.StartsWith("  rodzic: ") ? resSGGen.Name : "  rodzic: " + resSGGen.Name;
-                    element.Parent = resSGGen;
+                    parentSubGroup.Name = parentSubGroup.Name.StartsWith("  rodzic: ") ? parentSubGroup.Name : "  rodzic: " + parentSubGroup.Name;
+                    element.Parent = parentSubGroup;
                 }
             }
         }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmDodajLubEdytujGrupy(GroupHandler gh)
         {
             InitializeComponent();
-            var z = new FmDodajEdytujGrupyViewModel(gh);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmDodajEdytujGrupyViewModel(gh);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmDodajLubEdytujPrzedzialCenowy(PriceIntervalsHandler pi)
         {
             InitializeComponent();
-            var z = new FmDodajEdytujPrzedzialCenowyViewModel(pi);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmDodajEdytujPrzedzialCenowyViewModel(pi);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmDodajLubEdytujRotacje(RotationHandler rotation)
         {
             InitializeComponent();
-            var z = new FmDodajEdytujRotacjeViewModel(rotation);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmDodajEdytujRotacjeViewModel(rotation);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

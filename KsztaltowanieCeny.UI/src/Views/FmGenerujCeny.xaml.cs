@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmGenerujCeny(PriceGeneratorVM pgvm)
         {
             InitializeComponent();
-            var z = new FmGenerujCenyViewModel(pgvm);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmGenerujCenyViewModel(pgvm);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -13,12 +13,12 @@ namespace KsztaltowanieCeny.UI.Views
         public FmKomunikat(CommunicationBase cb)
         {
             InitializeComponent();
-            var z = new FmKomunikatViewModel(cb);
-            DataContext = z;
+            var viewModel = new FmKomunikatViewModel(cb);
+            DataContext = viewModel;
             // Keep any close action the view model already has; otherwise its close action closes
             // this window.
-            if (z.CloseAction == null)
-            { z.CloseAction = Close; }
+            if (viewModel.CloseAction == null)
+            { viewModel.CloseAction = Close; }
         }
     }
 

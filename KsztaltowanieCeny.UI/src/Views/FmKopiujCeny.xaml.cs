@@ -12,8 +12,7 @@ namespace KsztaltowanieCeny.UI.Views
         public FmKopiujCeny(CopyPriceVM treeNode)
         {
             InitializeComponent();
-            var z = new FmKopiujCenyViewModel(treeNode, Close);
-            DataContext = z;
+            DataContext = new FmKopiujCenyViewModel(treeNode, Close);
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmKsztaltowanieCenyHistoria(HistoryInitialization his)
         {
             InitializeComponent();
-            var z = new FmKsztaltowanieCenyHistoriaViewModel(his);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmKsztaltowanieCenyHistoriaViewModel(his);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmPrzypiszDoGalezi(AssaignToBranch atb)
         {
             InitializeComponent();
-            var z = new FmPrzypiszDoGaleziViewModel(atb);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmPrzypiszDoGaleziViewModel(atb);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

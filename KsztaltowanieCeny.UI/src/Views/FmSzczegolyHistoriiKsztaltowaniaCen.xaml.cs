@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmSzczegolyHistoriiKsztaltowaniaCen(HistoryInitialization history)
         {
             InitializeComponent();
-            var z = new FmSzczegolyHistoriiKsztaltowaniaCenViewModel(history);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmSzczegolyHistoriiKsztaltowaniaCenViewModel(history);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmZarzadzanieGrupami(GroupManagementDictionary gmd)
         {
             InitializeComponent();
-            var z = new FmZarzadzanieGrupamiViewModel(gmd);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmZarzadzanieGrupamiViewModel(gmd);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmZarzadzaniePrzedzialemCenowym(PriceIntervalsDictionary p)
         {
             InitializeComponent();
-            var z = new FmZarzadzaniePrzedzialemCenowymViewModel(p);
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmZarzadzaniePrzedzialemCenowymViewModel(p);
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }

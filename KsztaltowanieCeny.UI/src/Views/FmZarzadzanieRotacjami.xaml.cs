@@ -12,9 +12,9 @@ namespace KsztaltowanieCeny.UI.Views
         public FmZarzadzanieRotacjami()
         {
             InitializeComponent();
-            var z = new FmZarzadzanieRotacjamiViewModel(new WindowManager());
-            DataContext = z;
-            z.CloseAction = Close;
+            var viewModel = new FmZarzadzanieRotacjamiViewModel(new WindowManager());
+            DataContext = viewModel;
+            viewModel.CloseAction = Close;
         }
     }
 }
